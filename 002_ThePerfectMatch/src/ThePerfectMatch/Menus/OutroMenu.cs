@@ -1,0 +1,152 @@
+using GameFrame;
+using GameFrame.Nodes.Elements;
+using GameFrame.Nodes;
+using ThePerfectMatch.Objects;
+using ThePerfectMatch.Scenes;
+using System;
+
+namespace ThePerfectMatch.Menus;
+
+internal class OutroMenu : Menu
+{
+    // Object Vars
+    private MaleHost Male_Host;
+    private FemaleHost Female_Host;
+
+    // Node Controls
+    private Image Help;
+    private Frame Logo_Frame;
+    private GuiAction Logo, Logo_BG, Logo_The, Logo_Perfect, Logo_Match;
+    private Timer Scene_Timer;
+    private string[] Assets;
+
+    public OutroMenu(SceneManager scene_manager, string name) : base(scene_manager, name)
+    {
+       
+    }
+
+    public override void Update()
+    {
+        base.Update();
+    }
+
+    public override void Enter()
+    {
+        if (Init)
+        {
+            Scene_Layer.IsActive = true;
+            Scene_Timer.Play();
+            Init = false;
+        }
+
+        // Move Hosts in and say first line.
+        if (Scene_Timer.Get_Time() == TimeSpan.FromSeconds(1.5))
+        {
+            Host_Cue.Set_Random_SpokeLast();
+            Host_Cue.Say_Next(this, Settings.VoiceLevel, HostScript.Line.Outro1);
+            Male_Host.Set_MoveIn();
+            // The hosts slide in from opposite sides, male to -300 and female to +300. The exit
+            // starts them from these same offsets.
+            Male_Host.Parts.MoveX_Finish = -300;
+            Male_Host.Parts.MoveX_Timer.Play();
+            Female_Host.Set_MoveIn();
+            Female_Host.Parts.MoveX_Finish = 300;
+            Female_Host.Parts.MoveX_Timer.Play();
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(2.5));
+            Scene_Timer.Resume();
+        }
+
+        Male_Host.Parts.Move_X();
+        Female_Host.Parts.Move_X();
+
+        // Enter as soon as line is done reciting.
+        if (Scene_Timer.Get_Time() == TimeSpan.FromSeconds(2.5) && Host_Cue.Is_NotTalking())
+        {
+            Entered = true;
+        }
+        if (Controller_in_Use.A_Down())
+        {
+            Fade_to_GameMode(GameScene.GameModes.Main);
+        }
+        base.Enter();
+    }
+    public override void Run()
+    {
+        if (Init)
+        {
+            // This picks an Outro1 variant numbered from 1 up to HostScript.LineCount[22], never
+            // the same as the last line used.
+            Host_Cue.Say_Next_Specific(this, Settings.VoiceLevel, HostScript.Line.Outro1, Tool.Get_NonRepeatedNum(1, HostScript.LineCount[22], Host_Cue.Get_LastLineUsed()));
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1));
+            Scene_Timer.Play();
+            Init = false;
+        }
+
+        if (Scene_Timer.Get_Time() == TimeSpan.FromSeconds(1) && Host_Cue.Is_NotTalking())
+        {
+            Switch_to_GameMode(GameScene.GameModes.Main);
+        }
+        base.Run();
+    }
+
+    public override void Exit()
+    {
+        if (Init)
+        {
+            Host_Cue.Set_Random_SpokeLast(); 
+            Host_Cue.Say_Next(this, Settings.VoiceLevel, HostScript.Line.Outro2);
+            Logo.Img.IsActive = true;
+            Male_Host.Set_MoveOut();
+            Male_Host.Parts.MoveX_Start = -300;
+            Male_Host.Parts.MoveX_Timer.Play();
+            Female_Host.Set_MoveOut();
+            Female_Host.Parts.MoveX_Start = 300;
+            Female_Host.Parts.MoveX_Timer.Play();
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1));
+            Scene_Timer.Play();
+            Init = false;
+        }
+        // Logo cues: it rises at 1 s, moves out from Y 50 to 685 at 2.75 s, and the fade to Main
+        // starts at 3.5 s.
+        if (Scene_Timer.Get_Time() == TimeSpan.FromSeconds(1))
+        {
+            Logo.MoveY_Timer.Play();
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(2.75));
+            Scene_Timer.Resume();
+        }
+        if (Scene_Timer.Get_Time() == TimeSpan.FromSeconds(2.75))
+        {
+            Logo.MoveY_Start = 50;
+            Logo.MoveY_Finish = 685;
+            Logo.Set_MoveOut();
+            Logo.MoveY_Timer.Play();
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(3.5));
+            Scene_Timer.Resume();
+        }
+
+        Male_Host.Parts.Move_X();
+        Female_Host.Parts.Move_X();
+        Logo.Move_Y();
+
+        // Skip to next menu early.
+        if (Scene_Timer.Get_Time() == TimeSpan.FromSeconds(3.5))
+        {
+            Fade_to_GameMode(GameScene.GameModes.Main);
+        }
+        // A can cut the exit short; Fade_to_GameMode ignores repeat calls after the first.
+        if (Controller_in_Use.A_Down())
+        {
+            Fade_to_GameMode(GameScene.GameModes.Main);
+        }
+        base.Exit();
+    }
+
+    // Controller inputs
+    public override void Controller_Input()
+    {
+        if (Controller_in_Use.A_Down())
+        {
+            Fade_to_GameMode(GameScene.GameModes.Main);
+        }
+    }
+}

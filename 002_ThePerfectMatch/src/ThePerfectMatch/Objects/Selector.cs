@@ -1,0 +1,221 @@
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Avatar;
+using GameFrame;
+using GameFrame.Nodes;
+
+namespace ThePerfectMatch.Objects
+{
+    /// <summary>
+    /// Carousel selector: shows four entries around the current one. On each move, the previous
+    /// entry's attached content pops out before the new entry's content pops in.
+    /// </summary>
+    public class Selector
+    {
+        public Selectables Selection_List;
+        public GuiAction Body;
+        private GuidedPoint[] X_Path;
+        private GuidedPoint[] Y_Path;
+        private GuidedPoint[] Scale_Path;
+        private GuidedPoint[] Zorder_Path;
+
+        private Timer Change_Timer;
+
+        public Selection[] Shown_Selections = new Selection[4];
+
+        public Frame Body_Frame = new Frame();
+        public Frame Selections_Frame = new Frame();
+        public Frame Attachments_Frame = new Frame();
+
+        public enum AttachmentState
+        {
+            Idle,
+            Hid,
+            Shown,
+        };
+
+        public AttachmentState Attachment_State;
+
+        private bool CanMove;
+        private bool Moving_Plus;
+
+        private Event UpdateSelections;
+        private Event HideAttachedContent;
+        private Event ShowAttachedContent;
+
+        /// <summary>
+        /// Fills Shown_Selections with four consecutive entries, starting one before the current
+        /// one and wrapping both ways. When moving plus, the start goes one further back. With 5
+        /// entries and current 0 moving minus, it shows 4,0,1,2.
+        /// </summary>
+        public void Set_Shown_Selections()
+        {
+            foreach (Selection selection in Selection_List.Selections)
+            {
+                selection.Title.Img.IsActive = false;
+            }
+            int MovingAdjustment = 0;
+            if (Moving_Plus)
+            {
+                MovingAdjustment = 1;
+            }
+
+            int ForIteration = Selection_List.CurrentSelection - 1;
+            if (ForIteration < 0)
+            {
+                // Wraps negative indices: current 0 of 5 gives 4.
+                ForIteration = Selection_List.Selections.Count + ForIteration;
+            }
+
+            ForIteration = ForIteration - MovingAdjustment;
+            if (ForIteration < 0)
+            {
+                // After the plus adjustment, only -1 can occur here, so it becomes the last index.
+                ForIteration = Selection_List.Selections.Count - 1;
+            }
+                                                
+            // Four slots are filled; with fewer than four entries some will repeat.
+            for (int i = 0; i <= 3; i++)
+            {
+                if (ForIteration < 0)
+                {
+                    ForIteration = Selection_List.Selections.Count - 1;
+                }
+
+                if (ForIteration > Selection_List.Selections.Count - 1)
+                {
+                    ForIteration = 0;
+                }
+
+                Selection_List.Selections[ForIteration].Title.Img.IsActive = true;
+
+                Shown_Selections[i] = Selection_List.Selections[ForIteration];
+                ForIteration++;
+            }
+        }
+
+        /// <summary>
+        /// The caller should check CanMove; the list move has its own delay, but attached content
+        /// and the timer restart on each call that passes CanMove.
+        /// </summary>
+        public void Move_Plus() 
+        {
+            if (CanMove)
+            {
+                Selection_List.Move_Plus();
+                foreach (GuiAction content in Selection_List.Selections[Selection_List.PreviousSelection].AttachedContent)
+                {
+                    content.PopOut_Timer.Play();
+                }
+                HideAttachedContent.IsActive = true;
+
+                Change_Timer.TimeStep = TimerAction.Increment;
+                Change_Timer.Play();
+                Moving_Plus = true;
+                Set_Shown_Selections();
+            }
+        }
+
+        public void Move_Minus()
+        {
+            if (CanMove)
+            { 
+                Selection_List.Move_Minus();
+                foreach (GuiAction content in Selection_List.Selections[Selection_List.PreviousSelection].AttachedContent)
+                {
+                    content.PopOut_Timer.Play();
+                }
+                HideAttachedContent.IsActive = true;
+
+                Change_Timer.TimeStep = TimerAction.Decrement;
+                Change_Timer.Play();
+                Moving_Plus = false;
+                Set_Shown_Selections();
+            }
+        }
+
+        public void Set_X_Path(GuidedPoint[] path)
+        {
+            X_Path = path;
+        }
+
+        public void Set_Y_Path(GuidedPoint[] path)
+        {
+            Y_Path = path;
+        }
+
+        public void Set_Scale_Path(GuidedPoint[] path)
+        {
+            Scale_Path = path;
+        }
+
+        public void Add_Selection(Selection selection)
+        {
+            Selection_List.Selections.Add(selection);
+        }
+
+        public void Remove_Selection(Selection selection)
+        {
+            Selection_List.Selections.Remove(selection);
+        }
+
+        public void Show_AttachedContent()
+        {
+            bool HasToSpeak = ShowAttachedContent.IsActive;
+            // Marks the state Shown when any attached item reaches PoppedIn. Call it every frame
+            // until then.
+            foreach (GuiAction content in Selection_List.Selections[Selection_List.CurrentSelection].AttachedContent)
+            {
+                content.Pop_In();
+
+                if (content.Pop_State == GuiAction.PopState.PoppedIn)
+                {
+                    ShowAttachedContent.IsActive = false;
+                    Attachment_State = Selector.AttachmentState.Shown;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pops out the previous entry's content. Once hidden, or if it has none, it starts popping
+        /// in the current entry's content.
+        /// </summary>
+        public void Hide_AttachedContent()
+        {
+            bool HasToSpeak = HideAttachedContent.IsActive;
+            foreach (GuiAction content in Selection_List.Selections[Selection_List.PreviousSelection].AttachedContent)
+            {
+                content.Pop_Out();
+
+                if (content.Pop_State == GuiAction.PopState.PoppedOut)
+                {
+                    content.Img.IsActive = false;
+                    HideAttachedContent.IsActive = false;
+                    Attachment_State = Selector.AttachmentState.Hid;
+                }
+            }
+
+            // With no content to hide, the hide phase ends at once so the show phase can start.
+            if (Selection_List.Selections[Selection_List.PreviousSelection].AttachedContent.Count == 0)
+            {
+                HideAttachedContent.IsActive = false;
+            }
+
+            if (HideAttachedContent.IsActive == false)
+            {
+                ShowAttachedContent.IsActive = true;
+                foreach (GuiAction content in Selection_List.Selections[Selection_List.CurrentSelection].AttachedContent)
+                {
+                    content.Img.IsActive = true;
+                    content.PopIn_Timer.Play();
+                }
+            }
+        }
+
+        public void Change_Icon()
+        {
+
+        }
+    }
+}

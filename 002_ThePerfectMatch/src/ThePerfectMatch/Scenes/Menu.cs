@@ -1,0 +1,195 @@
+using GameFrame;
+using GameFrame.Nodes;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using ThePerfectMatch.Objects;
+
+namespace ThePerfectMatch.Scenes;
+
+internal class Menu : Scene
+{
+    // Scene Vars
+    public GameScene MainGameScene; 
+    public Layer Scene_Layer = new Layer();
+    public State CurrentState = State.Entering;
+    private bool MenuInit = true;
+    /// <summary>
+    /// Init is a one-shot flag: each state's first frame does setup and clears it, and Enter sets
+    /// it back before Running starts.
+    /// </summary>
+    public bool Init = true, Exited, Entered, StartingToExit = false;
+    /// <summary>
+    /// ChangingMenu: 0 = idle, 3 = switch requested, 1 = fade requested, 2 = exit under way. Only 1
+    /// and 3 trigger the exit.
+    /// </summary>
+    public int ChangingMenu;
+    public GameScene.GameModes Next_GameMode;
+    public Controller Controller_in_Use;
+    public OptionsData Settings;
+    public SoundEffect Sound_Whoosh, Sound_Bounce, Sound_Pop1, Sound_Pop2, Sound_Dud, Sound_Swish1, Sound_Swish2, Sound_Click1, Sound_Click2;
+    public HostCue Host_Cue;
+    
+    // Events (Continual)
+    private Event Input = new Event();
+    private Event OnEndOfFade = new Event();
+    private Event TrialModeActive = new Event();
+    private Event ContinualExecution = new Event();
+
+    // Node Vars
+    public Timer Delay_Timer;
+
+    public enum State
+    {
+        Idle,
+        Entering,
+        Running,
+        Exiting
+    }
+
+    public Menu(SceneManager scene_manager, string name) : base(scene_manager, name)
+    {
+        // Get current controller in use.
+        if (MainGameScene.Player_in_Control != null) Controller_in_Use = MainGameScene.Player_in_Control.Controller;
+        Host_Cue = MainGameScene.Host_Cue;
+    }
+
+    // Notes about the scene update.
+    public override void Update()
+    {
+        if (IsActive)
+        {
+            base.Update();
+            switch (CurrentState)
+            {
+                case State.Idle:
+                    break;
+                case State.Entering:
+                    Enter();
+                    break;
+                case State.Running:
+                    Run();
+                    break;
+                case State.Exiting:
+                    // Init is reset only on the first Exiting frame, so the subclass Exit setup
+                    // runs exactly once.
+                    if (StartingToExit != true)
+                    {
+                        StartingToExit = true;
+                        Init = true;
+                    }
+                    Exit();
+                    break;
+                default:
+                    break;
+            }
+        }
+        // This check runs even when the scene is inactive. Setting ChangingMenu to 2 makes sure
+        // input is removed only once.
+        if (Next_GameMode != GameScene.GameModes.None)
+        {
+            if (ChangingMenu == 1 || ChangingMenu == 3)
+            {
+                CurrentState = State.Exiting;
+                Input.Remove_From_Manager(Event_Manager);
+                ChangingMenu = 2;
+            }
+        }  
+    }
+
+    // This function deals with initial information needed immediately for this scene.
+    public virtual void Enter()
+    {
+        // While entering, MenuInit is cleared so Fade_to_GameMode will not fire until the menu is
+        // fully entered or a change is pending.
+        if (MenuInit)
+        {
+            MenuInit = false;
+        }
+        if (Entered)
+        {
+            CurrentState = State.Running;
+            Input.Add_to_Manager(Event_Manager);
+            Init = true;
+            // Init is reset so that Run gets its own first-frame setup; MenuInit is reset so that
+            // Exit can commit the mode change later.
+            MenuInit = true;
+        }
+    }
+
+    // This is the main scene operation.
+    public virtual void Run()
+    {
+        
+    }
+
+    // This function primarily deals with what happens before the scene is removed.
+    public virtual void Exit()
+    {
+        // The mode is committed only once, after the subclass reports Exited.
+        if (Exited && MenuInit)
+        {
+            MainGameScene.Previous_Menu = MainGameScene.Previous_GameMode;
+            MainGameScene.Current_GameMode = Next_GameMode;
+            MenuInit = false;
+        }
+    }
+
+    // Changing Menus
+    // Switch to another menu after doing a full exit for specified menu.
+    public void Switch_to_GameMode(GameScene.GameModes game_mode)
+    {
+        // Ignored unless no change is pending, so the first request wins.
+        if (ChangingMenu == 0)
+        {
+            Next_GameMode = game_mode;
+            ChangingMenu = 3;
+        }
+    }
+
+    // Fades to next MenuMode.
+    public void Fade_to_GameMode(GameScene.GameModes game_mode)
+    {
+        // The MenuInit check lets a fade start even while a change is pending; it is cleared so
+        // the fade can start only once.
+        if (MenuInit || ChangingMenu == 0 || ChangingMenu == 3)
+        {
+            MainGameScene.Previous_Menu = MainGameScene.Previous_GameMode;
+            MainGameScene.Next_GameMode = game_mode;
+            ChangingMenu = 1;
+            MenuInit = false;
+        }
+    }
+
+    public virtual void Controller_Input()
+    {
+
+    }
+
+    public virtual void Trial_Mode()
+    {
+        TrialModeActive.Remove_From_Manager(Event_Manager);
+    }
+
+    public virtual void Continual_Execution()
+    {
+
+    }
+
+    // Event used to check if specific requirements have been fulfilled.
+    // Example: Used to detect black screen.
+    public bool On_Fade()
+    {
+        // This is an exact float comparison, so it holds only once the black screen's opacity has
+        // been clamped to exactly 1.
+        if (MainGameScene.BlackScreen.Rendering.Opacity == 1f && Entered)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public virtual void On_End_Of_Fade()
+    {
+        OnEndOfFade.Remove_From_Manager(Event_Manager);
+    }
+}
