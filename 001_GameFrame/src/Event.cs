@@ -4,6 +4,9 @@ using System.Linq;
 
 namespace GameFrame
 {
+    public delegate void EventEffect();
+    public delegate bool EventCause();
+
     /// <summary>
     /// Runs every effect when any active cause group has all its causes true. With no cause groups
     /// at all the effects run on every check.

@@ -90,7 +90,7 @@ namespace GameFrame
             this.Scenes_to_Add.Add(scene);
         }
         /// <summary>
-        /// Disposes the scene through Tool without taking it out of Scenes or Scenes_to_Remove.
+        /// Disposes the scene through Tool, which queues it in Scenes_to_Remove.
         /// </summary>
         public void Remove_Scene(Scene scene)
         {

@@ -4,6 +4,17 @@ using Microsoft.Xna.Framework;
 
 namespace GameFrame {
 
+   /// <summary>
+   /// Selector steps with Increment and Decrement, which are counting up and down.
+   /// </summary>
+   public enum TimerAction { CountUp, CountDown, Increment = CountUp, Decrement = CountDown }
+
+   /// <summary>
+   /// Update handles Reset, Reverse and Stop; any other member goes back to the start, paused.
+   /// Clear, Hold and None stay at the limit like Stop; Rewind repeats like Reset.
+   /// </summary>
+   public enum LimitAction { Reset, Reverse, Stop, No_Action, Clear = Stop, Hold = Stop, None = Stop, Rewind = Reset }
+
    public class TimeManager {
       public bool IsActive;
 

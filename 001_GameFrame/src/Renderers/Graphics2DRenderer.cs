@@ -51,6 +51,18 @@ namespace GameFrame.Renderers
         /// </summary>
         public List<Layer> Layers = new List<Layer>();
 
+        /// <summary>
+        /// The colour uses SourceAlpha. The alpha channel adds the source alpha over the inverse,
+        /// so a partly opaque camera target keeps a usable alpha when it is drawn again.
+        /// </summary>
+        BlendState Alpha_Blend = new BlendState
+        {
+            ColorSourceBlend = Blend.SourceAlpha,
+            ColorDestinationBlend = Blend.InverseSourceAlpha,
+            AlphaSourceBlend = Blend.One,
+            AlphaDestinationBlend = Blend.InverseSourceAlpha
+        };
+
 
         /// <summary>
         /// The method being called here is where
@@ -166,7 +178,7 @@ namespace GameFrame.Renderers
                         Scene_Manager.Game_Data.Graphics_Device,
                         camera.Screen.Width,
                         camera.Screen.Height,
-                        1, SurfaceFormat.Color, RenderTargetUsage.DiscardContents);
+                        false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.DiscardContents);
                     }
                     else
                     {
@@ -176,24 +188,23 @@ namespace GameFrame.Renderers
                         || camera.Render_Target.Height != camera.Screen.Height)
                         {
 
-                            // The old texture and target are released before a new one replaces
-                            // them, so nothing leaks on resize.
-                            camera.Render_Target.GetTexture().Dispose();
+                            // The old target, which is also its texture, is released before a new
+                            // one replaces it, so nothing leaks on resize.
                             camera.Render_Target.Dispose();
 
                             camera.Render_Target = new RenderTarget2D(
                             Scene_Manager.Game_Data.Graphics_Device,
                             camera.Screen.Width,
                             camera.Screen.Height,
-                            1, SurfaceFormat.Color, RenderTargetUsage.DiscardContents);
+                            false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.DiscardContents);
                         }
                     }
 
-                    Scene_Manager.Game_Data.Graphics_Device.SetRenderTarget(0, camera.Render_Target);
+                    Scene_Manager.Game_Data.Graphics_Device.SetRenderTarget(camera.Render_Target);
                 }
                 else
                 {
-                    Scene_Manager.Game_Data.Graphics_Device.SetRenderTarget(0, null);
+                    Scene_Manager.Game_Data.Graphics_Device.SetRenderTarget(null);
                 }
 
                 ImageRender img;
@@ -217,7 +228,7 @@ namespace GameFrame.Renderers
                 int bg_g = Tool.OfPercent_Int(camera.BG_Color.g, 255.0f);
                 int bg_b = Tool.OfPercent_Int(camera.BG_Color.b, 255.0f);
 
-                Color bg_color = new Color((byte)bg_r, (byte)bg_g, (byte)bg_b, 255);
+                Color bg_color = new Color((byte)bg_r, (byte)bg_g, (byte)bg_b, (byte)255);
 
                 if (camera.Clear_BG)
                 {
@@ -227,7 +238,7 @@ namespace GameFrame.Renderers
                 {
                     // With Clear_BG off, the target is cleared to transparent. The camera's
                     // Rendering then shows through wherever nothing was drawn.
-                    Scene_Manager.Game_Data.GraphDev_Manager.GraphicsDevice.Clear(Color.TransparentBlack);
+                    Scene_Manager.Game_Data.GraphDev_Manager.GraphicsDevice.Clear(Color.Transparent);
                 }
 
                 {
@@ -339,16 +350,7 @@ namespace GameFrame.Renderers
 
                         // One Begin and End per image, because each image carries its own
                         // transform matrix.
-                        Scene_Manager.Game_Data.Sprite_Batch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None, img.Final_Mat);
-
-                        // The colour uses SourceAlpha. The alpha channel adds the source alpha
-                        // over the inverse, so a partly opaque camera target keeps a usable alpha
-                        // when it is drawn again.
-                        Scene_Manager.Game_Data.Sprite_Batch.GraphicsDevice.RenderState.SeparateAlphaBlendEnabled = true;
-                        Scene_Manager.Game_Data.Sprite_Batch.GraphicsDevice.RenderState.SourceBlend = Microsoft.Xna.Framework.Graphics.Blend.SourceAlpha;
-                        Scene_Manager.Game_Data.Sprite_Batch.GraphicsDevice.RenderState.DestinationBlend = Microsoft.Xna.Framework.Graphics.Blend.InverseSourceAlpha;
-                        Scene_Manager.Game_Data.Sprite_Batch.GraphicsDevice.RenderState.AlphaSourceBlend = Microsoft.Xna.Framework.Graphics.Blend.One;
-                        Scene_Manager.Game_Data.Sprite_Batch.GraphicsDevice.RenderState.AlphaDestinationBlend = Microsoft.Xna.Framework.Graphics.Blend.InverseSourceAlpha;
+                        Scene_Manager.Game_Data.Sprite_Batch.Begin(SpriteSortMode.Deferred, Alpha_Blend, null, null, null, null, img.Final_Mat);
                         Scene_Manager.Game_Data.Sprite_Batch.Draw(
                             render.Img.Txtr,
                             pos,
@@ -368,12 +370,12 @@ namespace GameFrame.Renderers
                         camera.Debug.Display(Scene_Manager);
                     }
 
-                    // The target must be unbound before GetTexture can read it. The texture is
+                    // The target must be unbound before it can be drawn as a texture. It is
                     // then placed where the camera's Screen sits.
                     if (!camera.Equals(Scene_Manager.SystemScreen))
                     {
-                        Scene_Manager.Game_Data.Graphics_Device.SetRenderTarget(0, null);
-                        camera.Rendering.Txtr = camera.Render_Target.GetTexture();
+                        Scene_Manager.Game_Data.Graphics_Device.SetRenderTarget(null);
+                        camera.Rendering.Txtr = camera.Render_Target;
 
                         camera.Rendering.Pos = camera.Screen.Pos;
                         camera.Rendering.Pos_Cntr = camera.Screen.Pos_Cntr;
