@@ -9,7 +9,7 @@ namespace Tests.Engine;
 /// The smallest game that runs the engine: one SceneManager updated and rendered each frame on a
 /// 320x240 back buffer.
 /// </summary>
-class EngineGame : Game
+class EngineGame : Microsoft.Xna.Framework.Game
 {
     public SceneManager Scene_Manager;
 

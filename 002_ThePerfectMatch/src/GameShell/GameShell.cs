@@ -31,9 +31,9 @@ namespace GameShell {
 			else {
 				Scene_Manager.SystemScreen.Screen.Width = 1280; Scene_Manager.SystemScreen.Screen.Height = 720;
 			}
-			// The view stays 1920x1080 whatever the screen size, so layouts are authored at one
-			// resolution and scaled to the screen.
-			Scene_Manager.SystemScreen.View.Width = 1920; Scene_Manager.SystemScreen.View.Height = 1080;
+			// The view stays 1280x720 whatever the screen size, the size GameScene lays its screen
+			// out at, so layouts are authored at one resolution and scaled to the screen.
+			Scene_Manager.SystemScreen.View.Width = 1280; Scene_Manager.SystemScreen.View.Height = 720;
 			Scene_Manager.Update_Settings();
 			Scene_Manager.Game_Data.Content_Manager.RootDirectory = "Content";
 		}

@@ -18,6 +18,33 @@ internal class BigHeartBackdrop : Backdrop
     private Timer ColorChange_Timer;
     private GuidedPoint[] ColorChange_Path;
 
+    public override void Load()
+    {
+        base.Load();
+        // The step-0 colours of Update: a yellow background under a pink gradient.
+        Screen.BG_Color = new COLOR(1, Tool.GetPercent(228, 255), 0);
+        Gradient_Overlay = new Image(Load_Texture2D("Game/Menus/Backdrop/Gradient"));
+        Gradient_Overlay.Color = new COLOR(1, Tool.GetPercent(149, 255), Tool.GetPercent(171, 255));
+        Gradient_Overlay.Add_to_Layer(Scene_Layer);
+        // The hearts' layer sorts above the overlay.
+        Heart_Layer = new Layer();
+        Heart_Layer.Pos.Z = 1;
+        Scene_Layer.Add_Layer(Heart_Layer);
+        Hearts = new BigHeart[12];
+        for (int i = 0; i < Hearts.Length; i++)
+        {
+            Image image = new Image(Load_Texture2D("Game/Menus/Backdrop/BigHeart"));
+            image.Add_to_Layer(Heart_Layer);
+            Hearts[i] = new BigHeart(this, image);
+        }
+        // Holds, eases across, holds; the timer reverses, so it comes back the same way.
+        ColorChange_Path = new GuidedPoint[] { new GuidedPoint(0, 0, 100, 0), new GuidedPoint(0, 20, 100, 0), new GuidedPoint(1, 60, 100, 0), new GuidedPoint(1, 20, 0, 0) };
+        ColorChange_Timer = new Timer(Time_Manager);
+        ColorChange_Timer.OnLimitReach = LimitAction.Reverse;
+        ColorChange_Timer.Set_Limit(System.TimeSpan.FromSeconds(8));
+        ColorChange_Timer.Play();
+    }
+
     public override void Update()
     {
         if (IsActive)

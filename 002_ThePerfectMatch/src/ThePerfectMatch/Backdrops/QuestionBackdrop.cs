@@ -15,6 +15,44 @@ internal class QuestionBackdrop : Backdrop
     private Question[] Questions;
     private Layer Question_Layer_1, Question_Layer_2;
     private Image Gradient_Overlay;
+
+    public override void Load()
+    {
+        base.Load();
+        // No colour timer here: a fixed green background under a darker green gradient.
+        Screen.BG_Color = new COLOR(Tool.GetPercent(60, 255), Tool.GetPercent(170, 255), Tool.GetPercent(70, 255));
+        Gradient_Overlay = new Image(Load_Texture2D("Game/Menus/Backdrop/Gradient_3"));
+        Gradient_Overlay.Color = new COLOR(0, Tool.GetPercent(110, 255), Tool.GetPercent(40, 255));
+        Gradient_Overlay.Add_to_Layer(Scene_Layer);
+        // Layer 1 is the fainter one behind, layer 2 the one in front; the questions alternate.
+        Question_Layer_1 = new Layer();
+        Question_Layer_1.Pos.Z = 1;
+        Question_Layer_1.Opacity = .5f;
+        Scene_Layer.Add_Layer(Question_Layer_1);
+        Question_Layer_2 = new Layer();
+        Question_Layer_2.Pos.Z = 2;
+        Scene_Layer.Add_Layer(Question_Layer_2);
+        Questions = new Question[16];
+        for (int i = 0; i < Questions.Length; i++)
+        {
+            Image image = new Image(Load_Texture2D("Game/Menus/Backdrop/Question"));
+            image.Pos_Cntr = image.Scl_Cntr = image.Rtn_Cntr = new Microsoft.Xna.Framework.Vector3(.5f, .5f, 0);
+            image.Add_to_Layer(i % 2 == 0 ? Question_Layer_1 : Question_Layer_2);
+            Questions[i] = new Question(this, image);
+        }
+    }
+
+    public override void Update()
+    {
+        if (IsActive)
+        {
+            base.Update();
+            foreach (Question q in Questions)
+            {
+                q.Animation(RandomGenerator);
+            }
+        }
+    }
 }
 
 public class Question
@@ -37,5 +75,33 @@ public class Question
         Opacity_Timer = new Timer(scene.Time_Manager);
         Opacity_Timer.OnLimitReach = LimitAction.Stop;
         Opacity_Timer.Set_Limit(System.TimeSpan.FromSeconds(1));
+    }
+
+    public void Animation(System.Random random)
+    {
+        // The timers are idle before the first call (still at 0: start part-way through, so the
+        // questions are out of step) and once the move has stopped: a new question somewhere else.
+        if (!Movement_Timer.IsActive)
+        {
+            System.TimeSpan start = Movement_Timer.Get_Time() == System.TimeSpan.Zero ? System.TimeSpan.FromMilliseconds(random.Next(0, 2000)) : System.TimeSpan.Zero;
+            End_X = random.Next(0, 1280);
+            End_Y = random.Next(0, 720);
+            Movement = random.Next(40, 120);
+            Rotation = (float)(random.NextDouble() - 0.5);
+            Movement_Timer.Play();
+            Movement_Timer.Set_Time(start);
+            Opacity_Timer.Play();
+            Opacity_Timer.Set_Time(start);
+        }
+        // Floats up Movement px to End_X/End_Y over 2 s, straightening from its tilt. It shows
+        // only in the first second, growing from Scale_Start to full size along Fade_Path, and
+        // then waits unseen for the next move.
+        float left = 1f - Tool.GetPercent(Tool.GetMilliseconds(Movement_Timer.Get_Time()), Tool.GetMilliseconds(Movement_Timer.Get_Limit()));
+        float shown = Tool.GetPercent(Tool.GetMilliseconds(Opacity_Timer.Get_Time()), Tool.GetMilliseconds(Opacity_Timer.Get_Limit()));
+        Img.Pos.X = End_X;
+        Img.Pos.Y = End_Y + Movement * left;
+        Img.Rtn.Z = Rotation * left;
+        Img.Scl.X = Img.Scl.Y = Tool.TweenValues(Scale_Start, 1f, shown, 1f);
+        Img.Opacity = Tool.Path(shown, Fade_Path);
     }
 }

@@ -51,5 +51,33 @@ namespace ThePerfectMatch.Backdrops
             Opacity_Timer.Set_Limit(TimeSpan.FromSeconds(1));
             Opacity_Timer.Play();
         }
+
+        internal void Animation(Random random)
+        {
+            // On the first call End_X and End_Y are still 0, and the heart starts part-way through
+            // its move so the hearts are out of step. Once its one move has stopped, the heart
+            // starts a new one elsewhere (it is unseen then: the fade is back at 0).
+            bool first = End_X == 0 && End_Y == 0;
+            if (first || !Movement_Timer.IsActive)
+            {
+                double start = first ? random.Next(0, 2000) : 0;
+                Start_X = random.Next(0, 1280);
+                Start_Y = random.Next(0, 720);
+                End_X = Start_X + random.Next(-30, 31);
+                End_Y = Start_Y - random.Next(40, 100);
+                Rotation = (float)(random.NextDouble() - 0.5) * 0.6f;
+                Opacity = 0.5f + (float)random.NextDouble() * 0.5f;
+                Movement_Timer.Play();
+                Movement_Timer.Set_Time(TimeSpan.FromMilliseconds(start));
+                Opacity_Timer.Play();
+                Opacity_Timer.Set_Time(TimeSpan.FromMilliseconds(start % 1000));
+            }
+
+            // Rises from Start to End over the move, fading in and out each opacity cycle.
+            Img.Pos.X = Tool.TweenValues(Start_X, End_X, Tool.GetMilliseconds(Movement_Timer.Get_Time()), Tool.GetMilliseconds(Movement_Timer.Get_Limit()));
+            Img.Pos.Y = Tool.TweenValues(Start_Y, End_Y, Tool.GetMilliseconds(Movement_Timer.Get_Time()), Tool.GetMilliseconds(Movement_Timer.Get_Limit()));
+            Img.Rtn.Z = Rotation;
+            Img.Opacity = Opacity * Tool.Path(Tool.GetPercent(Tool.GetMilliseconds(Opacity_Timer.Get_Time()), Tool.GetMilliseconds(Opacity_Timer.Get_Limit())), Opacity_Path);
+        }
     }
 }

@@ -323,11 +323,11 @@ namespace ThePerfectMatch.Menus
         {
             if (MainGameScene.Game_Show.Current_MatchMaker.MatchPoints >= CurrentCost)
             {
-                if (Candidate.Personal_Info.Personality.Attentive == ParticipantScript.Trait.Y)
+                if (Candidate.Personal_Info.Personality.Attentive == PersonalityTraits.HasTrait.Yes)
                 {
-                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Outgoing == ParticipantScript.Trait.Y || Candidate.Personal_Info.Personality.Sociable == ParticipantScript.Trait.Y)
+                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Outgoing == PersonalityTraits.HasTrait.Yes || Candidate.Personal_Info.Personality.Sociable == PersonalityTraits.HasTrait.Yes)
                     {
-                        if (Candidate.Personal_Info.Personality.Perceptive == ParticipantScript.Trait.Y)
+                        if (Candidate.Personal_Info.Personality.Perceptive == PersonalityTraits.HasTrait.Yes)
                         {
                             if (Is_Trait_Yes(Question_Num) == true)
                             {
@@ -379,7 +379,7 @@ namespace ThePerfectMatch.Menus
             switch (Question_Num)
             {
                 case 0:
-                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Outgoing == ParticipantScript.Trait.Y)
+                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Outgoing == PersonalityTraits.HasTrait.Yes)
                     {
                         return true;
                     }
@@ -388,7 +388,7 @@ namespace ThePerfectMatch.Menus
                         return false;
                     }
                 case 1:
-                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Sociable == ParticipantScript.Trait.Y)
+                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Sociable == PersonalityTraits.HasTrait.Yes)
                     {
                         return true;
                     }
@@ -397,7 +397,7 @@ namespace ThePerfectMatch.Menus
                         return false;
                     }
                 case 2:
-                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Perceptive == ParticipantScript.Trait.Y)
+                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Perceptive == PersonalityTraits.HasTrait.Yes)
                     {
                         return true;
                     }
@@ -406,7 +406,7 @@ namespace ThePerfectMatch.Menus
                         return false;
                     }
                 case 3:
-                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Attentive == ParticipantScript.Trait.Y)
+                    if (MainGameScene.Game_Show.Candidates[Candidate_Num].Personal_Info.Personality.Attentive == PersonalityTraits.HasTrait.Yes)
                     {
                         return true;
                     }

@@ -6,7 +6,6 @@ using GameFrame.Nodes;
 using GameFrame.Nodes.Elements;
 using ThePerfectMatch.Objects;
 using ThePerfectMatch.Scenes;
-using ThePerfectMatch.Screen;
 
 namespace ThePerfectMatch.Menus
 {
@@ -124,9 +123,9 @@ namespace ThePerfectMatch.Menus
                 Candidate.Body.IsActive = true;
                 Candidate_Name.Img.IsActive = true;
 
-                // The interests panel stays hidden in the tutorial. MoveIn and MoveOut still run
-                // its pop timers there.
-                if (MainGameScene.Game_Show.Match_Level != GameShow.MatchLevel.Tutorial)
+                // The interests panel stays hidden at the Shallow level, which asks no interests.
+                // MoveIn and MoveOut still run its pop timers there.
+                if (MainGameScene.Game_Show.Match_Level != GameShow.MatchLevel.Shallow)
                 {
                     Interests_Gui.Img.IsActive = true;
                 }

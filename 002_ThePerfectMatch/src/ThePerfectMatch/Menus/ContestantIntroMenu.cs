@@ -1,10 +1,8 @@
 using System;
 using Microsoft.Xna.Framework;
 using GameFrame;
-using GameFrame.Maths;
 using GameFrame.Nodes;
 using GameFrame.Nodes.Elements;
-using GameFrame.Scene_Data;
 using ThePerfectMatch.Scenes;
 using ThePerfectMatch.Objects;
 using ThePerfectMatch;

@@ -9,10 +9,8 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 using ThePerfectMatch.Objects;
-using ThePerfectMatch.Objects.Appearances;
-using ThePerfectMatch.Objects.Interests;
-using ThePerfectMatch.Objects.Personalities;
-using ThePerfectMatch.Objects.Parts;
+using static ThePerfectMatch.Objects.Appearances;
+using static ThePerfectMatch.Objects.Interests;
 using ThePerfectMatch.Scenes;
 
 namespace ThePerfectMatch.Menus
@@ -625,7 +623,7 @@ namespace ThePerfectMatch.Menus
                     switch (Pref_Name[Cat_Num][Pref_Num[Cat_Num]])
                     {
                         case "Outgoing":
-                            if (Contestant.Personal_Info.Personality.Outgoing == Personality.Level.High)
+                            if (Contestant.Personal_Info.Personality.Outgoing == PersonalityTraits.HasTrait.Yes)
                             {
                                 Answer_Yes();
                             }
@@ -636,7 +634,7 @@ namespace ThePerfectMatch.Menus
                             break;
 
                         case "Sociable":
-                            if (Contestant.Personal_Info.Personality.Sociable == Personality.Level.High)
+                            if (Contestant.Personal_Info.Personality.Sociable == PersonalityTraits.HasTrait.Yes)
                             {
                                 Answer_Yes();
                             }
@@ -647,7 +645,7 @@ namespace ThePerfectMatch.Menus
                             break;
 
                         case "Perceptive":
-                            if (Contestant.Personal_Info.Personality.Perceptive == Personality.Level.High)
+                            if (Contestant.Personal_Info.Personality.Perceptive == PersonalityTraits.HasTrait.Yes)
                             {
                                 Answer_Yes();
                             }
@@ -658,7 +656,7 @@ namespace ThePerfectMatch.Menus
                             break;
 
                         case "Attentive":
-                            if (Contestant.Personal_Info.Personality.Attentive == Personality.Level.High)
+                            if (Contestant.Personal_Info.Personality.Attentive == PersonalityTraits.HasTrait.Yes)
                             {
                                 Answer_Yes();
                             }

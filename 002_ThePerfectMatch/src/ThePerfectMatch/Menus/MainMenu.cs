@@ -126,9 +126,9 @@ namespace ThePerfectMatch.Menus
             // Male and Female Host
             if (Scene_Timer.Get_Time() == TimeSpan.FromSeconds(2.5))
             {
-                Male_Host.Parts.Set_MoveIn();
+                Male_Host.Set_MoveIn();
                 Male_Host.Parts.MoveX_Timer.Play();
-                Female_Host.Parts.Set_MoveIn();
+                Female_Host.Set_MoveIn();
                 Female_Host.Parts.MoveX_Timer.Play();
 
                 Scene_Timer.Set_Limit(TimeSpan.FromSeconds(3));

@@ -5,7 +5,6 @@ using GameFrame;
 using ThePerfectMatch.Scenes;
 using GameNs = GameFrame.Nodes;
 using ElementNs = GameFrame.Nodes.Elements;
-using MemoryNs = GameFrame.Memories;
 using GuiNs = ThePerfectMatch.Objects;
 
 namespace ThePerfectMatch.Menus

@@ -1,10 +1,8 @@
 using System;
 using Microsoft.Xna.Framework;
 using GameFrame;
-using GameFrame.Maths;
 using GameFrame.Nodes;
 using GameFrame.Nodes.Elements;
-using GameFrame.Scene_Data;
 using ThePerfectMatch.Scenes;
 using ThePerfectMatch.Objects;
 using Tool = GameFrame.Tool;
@@ -428,7 +426,7 @@ namespace ThePerfectMatch.Menus
 							Controller_Delay[ (int)controller.Index ].Get_Time() == 
 							TimeSpan.FromSeconds( 0 ) &&
 							match_maker.MakeMatch == 
-							MatchMaker.MakeMatchState.NotDecided 
+							MatchMaker.MakeMatchState.NotSure 
 						)
 						{
 							//Input NO

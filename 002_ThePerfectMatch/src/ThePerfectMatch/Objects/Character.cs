@@ -5,6 +5,7 @@ using GameFrame.Nodes;
 using GameFrame.Nodes.Devices;
 using GameFrame.Nodes.Elements;
 using GameFrame.Renderers;
+using Microsoft.Xna.Framework;
 
 namespace ThePerfectMatch.Objects
 {
@@ -75,6 +76,12 @@ namespace ThePerfectMatch.Objects
 
     public class MaleHost : Host
     {
+        public MaleHost(OptionsData settings, Scene scene)
+            : base(settings, scene)
+        {
+            Body.Add_Image(new Image(scene.Load_Texture2D("Game/Characters/Male_Host")));
+        }
+
         public override void Set_MoveInAcross()
         {
             base.Set_MoveInAcross();
@@ -104,6 +111,12 @@ namespace ThePerfectMatch.Objects
 
     public class FemaleHost : Host
     {
+        public FemaleHost(OptionsData settings, Scene scene)
+            : base(settings, scene)
+        {
+            Body.Add_Image(new Image(scene.Load_Texture2D("Game/Characters/Female_Host")));
+        }
+
         public override void Set_MoveInAcross()
         {
             base.Set_MoveInAcross();
@@ -183,6 +196,95 @@ namespace ThePerfectMatch.Objects
         public Frame Picture_Frame;
 
         /// <summary>
+        /// Compatibility is the candidate's likeness to the contestant, 0 to 1 (1 for the
+        /// contestant). Every participant speaks from the one voice folder that is loaded, at its
+        /// own pitch.
+        /// </summary>
+        public Participant(OptionsData settings, Scene scene, string name, string gender, int number, float pitch, PersonalInfo personal_info, float compatibility)
+            : base(settings, scene)
+        {
+            Name = name;
+            Gender = gender;
+            Personal_Info = personal_info;
+            Compatibility = compatibility;
+
+            Voice = new VoiceBox(scene, "Participants/" + gender + "/1/");
+            Voice.Pitch = pitch;
+
+            // Parts are stacked back to front, the face's in Head. The appearance picks the body,
+            // clothes and face and tints skin, hair and pupils; the styles it leaves open follow
+            // the participant's number.
+            string shared = "Game/Characters/Participants/";
+            string own = shared + gender + "/";
+            int physique = (int)personal_info.Appearance.Physique + 1;
+            COLOR skin = Skin_Colors[(int)personal_info.Appearance.Skin_Color];
+            COLOR hair = Hair_Colors[(int)personal_info.Appearance.Hair_Color];
+            Head = new Frame();
+            Head.Pos.Y = -150;
+            Body.Add_Frame(Head);
+
+            HairBack = Add_Part(scene, Head, own + "Hair_Back_" + (number % 4 + 1), hair);
+            Physique = Add_Part(scene, Body, own + "Body_" + physique, skin);
+            Physique_Light = Add_Part(scene, Body, own + "Body_Light", null);
+            Pants = Add_Part(scene, Body, own + "Pants", null);
+            Clothes = Add_Part(scene, Body, own + "Clothes_" + physique, null);
+            Clothes_Light = Add_Part(scene, Body, own + "Clothes_Light", null);
+            Face = Add_Part(scene, Head, own + "Face_" + ((int)personal_info.Appearance.Face_Shape + 1), skin);
+            Face_Light = Add_Part(scene, Head, shared + "Face_Light", null);
+            Blush = Add_Part(scene, Head, shared + "Blush", null);
+            Freckles = Add_Part(scene, Head, shared + "Freckles", null);
+            Whites = Add_Part(scene, Head, shared + "Whites", null);
+            Pupils = Add_Part(scene, Head, own + "Pupils", Eye_Colors[(int)personal_info.Appearance.Eye_Color]);
+            Pupils_Light = Add_Part(scene, Head, own + "Pupils_Light", null);
+            Eyes = Add_Part(scene, Head, own + "Eyes_" + (number % 5 + 1), null);
+            Brows = Add_Part(scene, Head, shared + "Brow_" + (number % 10 + 1), hair);
+            Nose = Add_Part(scene, Head, shared + "Nose_" + (number % 3 + 1), null);
+            Mouth = Add_Part(scene, Head, shared + "Mouth_" + (number % 10 + 1), null);
+            HairSide = Add_Part(scene, Head, own + "Hair_Side_" + (number % 4 + 1), hair);
+            HairFront = Add_Part(scene, Head, own + "Hair_Front_" + (number % 7 + 1), hair);
+            HairFront_Light = Add_Part(scene, Head, own + "Hair_Front_" + (number % 7 + 1) + "_Light", null);
+            HairTop = Add_Part(scene, Head, own + "Hair_Top_" + (number % 4 + 1), hair);
+            HairTop_Light = Add_Part(scene, Head, own + "Hair_Top_" + (number % 4 + 1) + "_Light", null);
+
+            // PictureTaker looks at the head; its rendering becomes Picture, between the
+            // background and the framing that match makers tint.
+            PictureTaker = new Camera();
+            PictureTaker.Screen.Width = PictureTaker.View.Width = 192;
+            PictureTaker.Screen.Height = PictureTaker.View.Height = 192;
+            PictureTaker.Screen.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            PictureTaker.Screen.Pos.Z = 1;
+            PictureTaker.View.Pos = new Vector3(-96, Head.Pos.Y - 96, 0);
+            PictureTaker.Clear_BG = false;
+            Head.Add_to_Camera(PictureTaker);
+
+            Picture_Frame = new Frame();
+            Background = Add_Part(scene, Picture_Frame, "Game/Menus/Picture_BG", null);
+            Framing = Add_Part(scene, Picture_Frame, "Game/Menus/Picture_Border", null);
+            Background.Pos.Z = 0;
+            Framing.Pos.Z = 2;
+        }
+
+        static COLOR[] Skin_Colors = { new COLOR(1, .87f, .77f), new COLOR(.85f, .65f, .5f), new COLOR(.5f, .35f, .25f) };
+        static COLOR[] Hair_Colors = { new COLOR(.15f, .15f, .15f), new COLOR(.45f, .3f, .15f), new COLOR(1, .9f, .5f), new COLOR(.8f, .3f, .1f) };
+        static COLOR[] Eye_Colors = { new COLOR(.45f, .3f, .1f), new COLOR(.3f, .5f, 1), new COLOR(.3f, .7f, .3f) };
+
+        /// <summary>
+        /// Puts the image centred in the frame, in front of the parts added before it.
+        /// </summary>
+        private Image Add_Part(Scene scene, Frame frame, string texture, COLOR tint)
+        {
+            Image part = new Image(scene.Load_Texture2D(texture));
+            part.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            part.Pos.Z = Body.Images.Count + Head.Images.Count;
+            if (tint != null)
+            {
+                part.Color = new COLOR(tint.r, tint.g, tint.b);
+            }
+            frame.Add_Image(part);
+            return part;
+        }
+
+        /// <summary>
         /// Greys the body and picture to 50% and marks the participant so they cannot be chosen
         /// again.
         /// </summary>
@@ -207,6 +309,7 @@ namespace ThePerfectMatch.Objects
         {
             renderer.Process(PictureTaker);
             Picture = PictureTaker.Rendering;
+            Picture_Frame.Add_Image(Picture);
         }
     }
 

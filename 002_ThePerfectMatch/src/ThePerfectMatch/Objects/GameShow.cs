@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using GameFrame.Renderers;
-using GameFrame.Cameras;
 using GameFrame;
 using ThePerfectMatch;
 using ThePerfectMatch.Scenes;

@@ -119,6 +119,11 @@ namespace ThePerfectMatch.Objects
             MoveX_Timer = new Timer(scene.Time_Manager);
             MoveY_Timer = new Timer(scene.Time_Manager);
             Bounce_Timer = new Timer(scene.Time_Manager);
+            // Each effect holds its end pose: callers wait for a timer to sit at its limit.
+            foreach (Timer timer in new Timer[] { PopIn_Timer, PopOut_Timer, MoveX_Timer, MoveY_Timer, Bounce_Timer })
+            {
+                timer.OnLimitReach = LimitAction.Hold;
+            }
 
             Swish1_Sound = scene.Load_Sound("Game/Audio/Effects/Swish_1");
             // Each sound is played at zero volume and stopped at once so that a reusable instance
@@ -166,6 +171,111 @@ namespace ThePerfectMatch.Objects
         public void Set_MoveOut()
         {
             MoveIn = false;
+        }
+
+        /// <summary>
+        /// Call every frame. Before its timer is played the panel is hidden at PopIn_Start; while
+        /// it plays the panel surges to PopIn_Finish, and it is PoppedIn at the timer's limit.
+        /// </summary>
+        public void Pop_In()
+        {
+            bool done = PopIn_Timer.Get_Time() == PopIn_Timer.Get_Limit();
+            if (PopIn_Timer.IsActive || (done && Pop_State == PopState.PoppingIn))
+            {
+                if (Pop_State != PopState.PoppingIn)
+                {
+                    Play_Swish(Swish1);
+                }
+                Set_Scale(Pop_Frame, Pop_Surge(Progress(PopIn_Timer), PopIn_Start, PopIn_Finish, PopIn_Bounce));
+                Pop_State = done ? PopState.PoppedIn : PopState.PoppingIn;
+                PoppedIn = done;
+                PoppedOut = false;
+            }
+            else if (Pop_State == PopState.PoppedOut && PopIn_Timer.Get_Time() == TimeSpan.Zero)
+            {
+                Set_Scale(Pop_Frame, PopIn_Start);
+            }
+        }
+
+        /// <summary>
+        /// Call every frame. Nothing changes until its timer is played; then the panel swings
+        /// away and shrinks to PopOut_Finish, and it is PoppedOut at the timer's limit.
+        /// </summary>
+        public void Pop_Out()
+        {
+            bool done = PopOut_Timer.Get_Time() == PopOut_Timer.Get_Limit();
+            if (PopOut_Timer.IsActive || (done && Pop_State == PopState.PoppingOut))
+            {
+                if (Pop_State != PopState.PoppingOut)
+                {
+                    Play_Swish(Swish2);
+                }
+                Set_Scale(Pop_Frame, Jerk(Progress(PopOut_Timer), PopOut_Start, PopOut_Finish, PopOut_Bounce));
+                Pop_State = done ? PopState.PoppedOut : PopState.PoppingOut;
+                PoppedOut = done;
+                PoppedIn = false;
+            }
+        }
+
+        /// <summary>
+        /// Call every frame: Move_Frame sits at MoveX_Start until the timer plays and at
+        /// MoveX_Finish once it is done. Coming in it flies past the finish, going out it first
+        /// pulls back.
+        /// </summary>
+        public void Move_X()
+        {
+            Move_Frame.Pos.X = Move(MoveX_Timer, MoveX_Start, MoveX_Finish, MoveX_Bounce);
+        }
+
+        public void Move_Y()
+        {
+            Move_Frame.Pos.Y = Move(MoveY_Timer, MoveY_Start, MoveY_Finish, MoveY_Bounce);
+        }
+
+        /// <summary>
+        /// Call every frame: once its timer plays, Pulse_Frame dips below Bounce_Origin by
+        /// Bounce_Bounce and springs back past it, settling where it started. Bounced is true
+        /// once the timer is at its limit.
+        /// </summary>
+        public void Bounce()
+        {
+            Bounced = Bounce_Timer.Get_Time() == Bounce_Timer.Get_Limit();
+            if (Bounce_Timer.IsActive || Bounced)
+            {
+                Set_Scale(Pulse_Frame, Pop_Surge(Progress(Bounce_Timer), Bounce_Origin - Bounce_Bounce, Bounce_Origin, 1));
+            }
+        }
+
+        private float Move(Timer timer, float start, float finish, float bounce)
+        {
+            if (timer.IsActive && Move_State == MoveState.Moved)
+            {
+                Play_Swish(MoveIn ? Swish1 : Swish2);
+            }
+            Move_State = MoveX_Timer.IsActive || MoveY_Timer.IsActive ? MoveState.Moving : MoveState.Moved;
+
+            if (MoveIn)
+            {
+                return Move_Surge(Progress(timer), start, finish, bounce);
+            }
+            return Jerk(Progress(timer), start, finish, bounce);
+        }
+
+        private float Progress(Timer timer)
+        {
+            return Tool.GetMilliseconds(timer.Get_Time()) / Tool.GetMilliseconds(timer.Get_Limit());
+        }
+
+        private void Set_Scale(Frame frame, float scale)
+        {
+            frame.Scl.X = scale;
+            frame.Scl.Y = scale;
+        }
+
+        private void Play_Swish(SoundEffectInstance swish)
+        {
+            swish.Volume = Settings.EffectLevel;
+            swish.Play();
         }
 
         /// <summary>

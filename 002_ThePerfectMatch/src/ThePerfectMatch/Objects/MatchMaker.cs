@@ -37,7 +37,7 @@ namespace ThePerfectMatch.Objects
 
         public bool MatchMade = false;
 
-        public Scenes.Participant ChosenMatch;
+        public Participant ChosenMatch;
 
         public bool TakenTurn = false;
 

@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Avatar;
 using GameFrame;
 namespace ThePerfectMatch.Objects
 {
     /// <summary>
     /// Ordered list with a wrapping cursor. Moves are limited to one per 500ms by Delay_Timer,
-    /// which stops at its limit.
+    /// which goes back to zero at its limit.
     /// </summary>
     public class Selectables
     {
@@ -23,7 +22,7 @@ namespace ThePerfectMatch.Objects
         {
             Delay_Timer = new Timer(scene.Time_Manager);
             Delay_Timer.Set_Limit(new TimeSpan(0, 0, 0, 0, 500));
-            Delay_Timer.OnLimitReach = LimitAction.Stop;
+            Delay_Timer.OnLimitReach = LimitAction.No_Action;
             // Stopped at zero, so the first move is accepted at once.
             Delay_Timer.Stop();
 

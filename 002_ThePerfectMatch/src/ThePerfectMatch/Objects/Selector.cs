@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Avatar;
 using GameFrame;
 using GameFrame.Nodes;
 
@@ -43,6 +42,70 @@ namespace ThePerfectMatch.Objects
         private Event UpdateSelections;
         private Event HideAttachedContent;
         private Event ShowAttachedContent;
+
+        /// <summary>
+        /// The titles sit in Selections_Frame and their content in Attachments_Frame, both inside
+        /// Body. The current entry's content pops in at once.
+        /// </summary>
+        public Selector(OptionsData settings, Scene scene, Layer parent_layer, Selection[] selections)
+        {
+            Selection_List = new Selectables(scene, selections);
+            Body_Frame.Add_Frame(Selections_Frame);
+            Body_Frame.Add_Frame(Attachments_Frame);
+            Body = new GuiAction(settings, scene, parent_layer, Body_Frame);
+            foreach (Selection selection in selections)
+            {
+                Selections_Frame.Add_Frame(selection.Title.General_Frame);
+                foreach (GuiAction content in selection.AttachedContent)
+                {
+                    Attachments_Frame.Add_Frame(content.General_Frame);
+                }
+            }
+
+            // A row through the middle, the current entry largest and in front; menus may set
+            // their own X, Y and scale paths.
+            X_Path = new GuidedPoint[] { new GuidedPoint(-400, 0, 0, 0), new GuidedPoint(400, 100, 0, 0) };
+            Y_Path = new GuidedPoint[] { new GuidedPoint(0, 0, 0, 0), new GuidedPoint(0, 100, 0, 0) };
+            Scale_Path = new GuidedPoint[] { new GuidedPoint(.5f, 0, 0, 0), new GuidedPoint(1, 50, 0, 0), new GuidedPoint(.5f, 50, 0, 0) };
+            Zorder_Path = new GuidedPoint[] { new GuidedPoint(0, 0, 0, 0), new GuidedPoint(1, 50, 0, 0), new GuidedPoint(0, 50, 0, 0) };
+
+            Change_Timer = new Timer(scene.Time_Manager);
+            Change_Timer.Set_Limit(new System.TimeSpan(0, 0, 0, 0, 500));
+            Change_Timer.OnLimitReach = LimitAction.Hold;
+
+            UpdateSelections = new Event();
+            UpdateSelections.Add_Effect(Update_Selections);
+            UpdateSelections.Add_to_Manager(scene.Event_Manager);
+            HideAttachedContent = new Event();
+            HideAttachedContent.Add_Effect(Hide_AttachedContent);
+            HideAttachedContent.Add_to_Manager(scene.Event_Manager);
+            ShowAttachedContent = new Event();
+            ShowAttachedContent.Add_Effect(Show_AttachedContent);
+            ShowAttachedContent.IsActive = false;
+            ShowAttachedContent.Add_to_Manager(scene.Event_Manager);
+
+            Set_Shown_Selections();
+        }
+
+        /// <summary>
+        /// Runs every frame. The shown entries sit at path points -1 to 3 (0 to 100% of the
+        /// paths, so the current entry is at 50%) and slide one point while Change_Timer runs:
+        /// it counts up on a plus move and down on a minus move. A new move waits for the slide.
+        /// </summary>
+        private void Update_Selections()
+        {
+            CanMove = !Change_Timer.IsActive;
+            float step = Tool.GetMilliseconds(Change_Timer.Get_Time()) / Tool.GetMilliseconds(Change_Timer.Get_Limit());
+            for (int i = 0; i < Shown_Selections.Length; i++)
+            {
+                float percent = (i + 1 - step) / 4;
+                Frame title = Shown_Selections[i].Title.General_Frame;
+                title.Pos.X = Tool.Path(percent, X_Path);
+                title.Pos.Y = Tool.Path(percent, Y_Path);
+                title.Pos.Z = Tool.Path(percent, Zorder_Path);
+                title.Scl.X = title.Scl.Y = Tool.Path(percent, Scale_Path);
+            }
+        }
 
         /// <summary>
         /// Fills Shown_Selections with four consecutive entries, starting one before the current

@@ -30,14 +30,14 @@ namespace ThePerfectMatch.Objects
             // A clip is loaded and started, then stopped at once, so Line is never null. Say,
             // Is_Talking and Is_NotTalking all read Line before anything else has been played.
             Sound = scene.Load_Sound("Game/Audio/Voices/MaleHost/MainChitChat/MainChitChat_1");
-            Line = Sound.Play();
+            Line = Sound.Play(1f);
             Line.Stop();
         }
 
         public VoiceBox(Scene scene)
         {
             Sound = scene.Load_Sound("Game/Audio/Voices/MaleHost/MainChitChat/MainChitChat_1");
-            Line = Sound.Play();
+            Line = Sound.Play(1f);
             Line.Stop();
         }
 
@@ -120,6 +120,7 @@ namespace ThePerfectMatch.Objects
             Sound = scene.Load_Sound("Game/Audio/Voices/" + Path + tag);
             Previous_LineNum = line_num;
             Line = Sound.Play(voice_volume);
+            Line.Pitch = Pitch;
         }
 
         /// <summary>
@@ -146,6 +147,7 @@ namespace ThePerfectMatch.Objects
             Sound = scene.Load_Sound("Game/Audio/Voices/" + Path + tag);
             Previous_LineNum = num;
             Line = Sound.Play(voice_volume);
+            Line.Pitch = Pitch;
         }
     }
 }

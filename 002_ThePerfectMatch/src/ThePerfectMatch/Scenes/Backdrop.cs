@@ -20,6 +20,20 @@ internal class Backdrop : Scene
        
     }
 
+    /// <summary>
+    /// Shows Screen on GameScene's screen, as GameScene.Keep_Backdrop does for a kept backdrop.
+    /// Every subclass Load calls this first.
+    /// </summary>
+    public override void Load()
+    {
+        MainGameScene = (GameScene)Scene_Manager.Find_Scene("GameScene");
+        Screen.Screen.Width = Screen.View.Width = 1280;
+        Screen.Screen.Height = Screen.View.Height = 720;
+        Screen.Rendering.Add_to_Camera(MainGameScene.GameScreen);
+        Screen.Add_to_Scene(MainGameScene);
+        Scene_Layer.Add_to_Camera(Screen);
+    }
+
     public override void Update()
     {
         if (IsActive)

@@ -10,8 +10,6 @@ using Microsoft.Xna.Framework.Media;
 using GameFrame;
 using GameFrame.Nodes;
 using GameFrame.Nodes.Devices;
-using GameFrame.Nodes.Bundles;
-using GameFrame.Nodes.Objects;
 using ThePerfectMatch.Menus;
 using ThePerfectMatch.Backdrops;
 using ThePerfectMatch.Objects;

@@ -1,3 +1,4 @@
+using System;
 using GameFrame;
 using GameFrame.Nodes;
 using Microsoft.Xna.Framework;
@@ -53,6 +54,46 @@ internal class Menu : Scene
         Host_Cue = MainGameScene.Host_Cue;
     }
 
+    /// <summary>
+    /// Runs before the constructor body (Scene's constructor calls it), so it finds GameScene
+    /// itself. Every subclass Load calls this first.
+    /// </summary>
+    public override void Load()
+    {
+        MainGameScene = (GameScene)Scene_Manager.Find_Scene("GameScene");
+        Settings = MainGameScene.Options_Settings;
+        Host_Cue = MainGameScene.Host_Cue;
+        if (MainGameScene.Player_in_Control != null) Controller_in_Use = MainGameScene.Player_in_Control.Controller;
+
+        Sound_Whoosh = Load_Sound("Game/Audio/Effects/Whoosh");
+        Sound_Bounce = Load_Sound("Game/Audio/Effects/Bounce");
+        Sound_Pop1 = Load_Sound("Game/Audio/Effects/Pop_1");
+        Sound_Pop2 = Load_Sound("Game/Audio/Effects/Pop_2");
+        Sound_Dud = Load_Sound("Game/Audio/Effects/Dud");
+        Sound_Swish1 = Load_Sound("Game/Audio/Effects/Swish_1");
+        Sound_Swish2 = Load_Sound("Game/Audio/Effects/Swish_2");
+        Sound_Click1 = Load_Sound("Game/Audio/Effects/Click_1");
+        Sound_Click2 = Load_Sound("Game/Audio/Effects/Click_2");
+
+        // Input waits this long after each accepted press, then goes back to zero.
+        Delay_Timer = new Timer(Time_Manager);
+        Delay_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+        Delay_Timer.OnLimitReach = LimitAction.No_Action;
+
+        // Above the backdrop's screen (0), below the black screen (100).
+        Scene_Layer.Pos.Z = 50;
+        Scene_Layer.Add_to_Camera(MainGameScene.GameScreen);
+
+        Input.Add_Effect(Controller_Input);
+        OnEndOfFade.Add_CauseGroup(new CauseGroup(new EventCause[] { On_Fade }));
+        OnEndOfFade.Add_Effect(On_End_Of_Fade);
+        OnEndOfFade.Add_to_Manager(Event_Manager);
+        TrialModeActive.Add_Effect(Trial_Mode);
+        TrialModeActive.Add_to_Manager(Event_Manager);
+        ContinualExecution.Add_Effect(Continual_Execution);
+        ContinualExecution.Add_to_Manager(Event_Manager);
+    }
+
     // Notes about the scene update.
     public override void Update()
     {
@@ -85,7 +126,7 @@ internal class Menu : Scene
         }
         // This check runs even when the scene is inactive. Setting ChangingMenu to 2 makes sure
         // input is removed only once.
-        if (Next_GameMode != GameScene.GameModes.None)
+        if (Next_GameMode != GameScene.GameModes.NotSpecified)
         {
             if (ChangingMenu == 1 || ChangingMenu == 3)
             {

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Reflection;
+using GameFrame;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Storage;
+using ThePerfectMatch.Scenes;
+
+namespace Tests.Game;
+
+/// <summary>
+/// Starts the real game the way Program does, with saves in a fresh folder, and steps it frame by
+/// frame.
+/// </summary>
+class ShowRunner : IDisposable
+{
+    public GameShell.GameShell Shell;
+    public SceneManager Scene_Manager;
+
+    public ShowRunner(string storage_root = null)
+    {
+        StorageDevice.Root = storage_root ?? Directory.CreateTempSubdirectory().FullName;
+        Shell = new GameShell.GameShell();
+        Scene_Manager = (SceneManager)typeof(GameShell.GameShell).GetField("Scene_Manager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Shell);
+    }
+
+    public GameScene Game_Scene => (GameScene)Scene_Manager.Find_Scene("GameScene");
+
+    public void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Shell.RunOneFrame();
+        }
+    }
+
+    /// <summary>
+    /// Steps until the condition holds; fails after the given number of frames.
+    /// </summary>
+    public void Until(Func<bool> condition, int max_frames, string what)
+    {
+        for (int i = 0; i < max_frames; i++)
+        {
+            if (condition())
+            {
+                return;
+            }
+            Shell.RunOneFrame();
+        }
+        throw new TimeoutException("Not reached in " + max_frames + " frames: " + what);
+    }
+
+    public void Until_Mode(GameScene.GameModes mode, int max_frames = 1500)
+    {
+        Until(() => Game_Scene != null && Game_Scene.Current_GameMode == mode && Game_Scene.Transition_Status == GameScene.TransitionStatus.FadedIn, max_frames, mode.ToString());
+    }
+
+    /// <summary>
+    /// Writes what the window shows now to a PNG (for looking at, not for asserting).
+    /// </summary>
+    public void Screenshot(string name)
+    {
+        GraphicsDevice device = Shell.GraphicsDevice;
+        Color[] data = new Color[device.PresentationParameters.BackBufferWidth * device.PresentationParameters.BackBufferHeight];
+        device.GetBackBufferData(data);
+        using Texture2D shot = new Texture2D(device, device.PresentationParameters.BackBufferWidth, device.PresentationParameters.BackBufferHeight);
+        shot.SetData(data);
+        string folder = Path.Combine(Path.GetTempPath(), "screens");
+        Directory.CreateDirectory(folder);
+        using FileStream file = File.Create(Path.Combine(folder, name + ".png"));
+        shot.SaveAsPng(file, shot.Width, shot.Height);
+    }
+
+    public void Dispose()
+    {
+        Shell.Dispose();
+    }
+}
