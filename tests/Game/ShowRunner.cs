@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework.Input;
 using System.IO;
 using System.Reflection;
 using GameFrame;
@@ -17,6 +19,7 @@ class ShowRunner : IDisposable
 {
     public GameShell.GameShell Shell;
     public SceneManager Scene_Manager;
+    public List<VirtualPad> Pads = new List<VirtualPad>();
 
     public ShowRunner(string storage_root = null)
     {
@@ -72,8 +75,35 @@ class ShowRunner : IDisposable
         shot.SaveAsPng(file, shot.Width, shot.Height);
     }
 
+    /// <summary>
+    /// Attaches a new pad and steps until the game sees it.
+    /// </summary>
+    public VirtualPad Add_Pad()
+    {
+        int connected = Scene_Manager.Controller_Manager.Controllers.Count;
+        VirtualPad pad = new VirtualPad();
+        Pads.Add(pad);
+        Until(() => Scene_Manager.Controller_Manager.Controllers.Count > connected, 30, "pad connected");
+        return pad;
+    }
+
+    /// <summary>
+    /// Holds the button for a few frames, then lets go and steps a few more.
+    /// </summary>
+    public void Press(VirtualPad pad, Buttons button, int frames = 3)
+    {
+        pad.Hold(button, true);
+        Frames(frames);
+        pad.Hold(button, false);
+        Frames(3);
+    }
+
     public void Dispose()
     {
+        foreach (VirtualPad pad in Pads)
+        {
+            pad.Dispose();
+        }
         Shell.Dispose();
     }
 }

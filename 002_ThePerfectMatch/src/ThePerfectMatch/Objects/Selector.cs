@@ -47,13 +47,13 @@ namespace ThePerfectMatch.Objects
         /// The titles sit in Selections_Frame and their content in Attachments_Frame, both inside
         /// Body. The current entry's content pops in at once.
         /// </summary>
-        public Selector(OptionsData settings, Scene scene, Layer parent_layer, Selection[] selections)
+        public Selector(OptionsData settings, Scene scene, Layer parent_layer, Selectables selections)
         {
-            Selection_List = new Selectables(scene, selections);
+            Selection_List = selections;
             Body_Frame.Add_Frame(Selections_Frame);
             Body_Frame.Add_Frame(Attachments_Frame);
             Body = new GuiAction(settings, scene, parent_layer, Body_Frame);
-            foreach (Selection selection in selections)
+            foreach (Selection selection in selections.Selections)
             {
                 Selections_Frame.Add_Frame(selection.Title.General_Frame);
                 foreach (GuiAction content in selection.AttachedContent)

@@ -1,6 +1,7 @@
 using System;
 using GameFrame;
 using GameFrame.Nodes;
+using GameFrame.Nodes.Elements;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using ThePerfectMatch.Objects;
@@ -92,6 +93,30 @@ internal class Menu : Scene
         TrialModeActive.Add_to_Manager(Event_Manager);
         ContinualExecution.Add_Effect(Continual_Execution);
         ContinualExecution.Add_to_Manager(Event_Manager);
+    }
+
+    /// <summary>
+    /// A text in the game's gold font, set up as LoadMenu sets up its own.
+    /// </summary>
+    public Text Create_Text(string text)
+    {
+        Text created = new Text(Load_Texture2D("Game/Fonts/Fontset_Sharp_Gold"));
+        created.Set_CharacterChart('/', " ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz,.;:!?&$\"#@%*()'_-+=<>/\\|[]{}^`~0123456789", 1);
+        created.H_Padding = -5;
+        created.Set_Text(text);
+        return created;
+    }
+
+    /// <summary>
+    /// A panel of one graphic centred on (x, y), so that it pops and bounces about its middle; a
+    /// null layer leaves it for a frame to hold.
+    /// </summary>
+    public GuiAction Create_Gui(Layer layer, string graphic, float x, float y)
+    {
+        GuiAction gui = new GuiAction(Settings, this, layer, graphic);
+        gui.Img.Images[0].Pos_Cntr = new Vector3(.5f, .5f, 0);
+        gui.General_Frame.Pos = new Vector3(x, y, 0);
+        return gui;
     }
 
     // Notes about the scene update.
