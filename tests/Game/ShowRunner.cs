@@ -26,6 +26,18 @@ class ShowRunner : IDisposable
         StorageDevice.Root = storage_root ?? Directory.CreateTempSubdirectory().FullName;
         Shell = new GameShell.GameShell();
         Scene_Manager = (SceneManager)typeof(GameShell.GameShell).GetField("Scene_Manager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Shell);
+        Platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Shell);
+        Pump_Events = Platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
+    }
+
+    // RunOneFrame does not read SDL's events (Run's loop does), so pads would never be seen.
+    object Platform;
+    MethodInfo Pump_Events;
+
+    void Step()
+    {
+        Pump_Events.Invoke(Platform, null);
+        Shell.RunOneFrame();
     }
 
     public GameScene Game_Scene => (GameScene)Scene_Manager.Find_Scene("GameScene");
@@ -34,7 +46,7 @@ class ShowRunner : IDisposable
     {
         for (int i = 0; i < count; i++)
         {
-            Shell.RunOneFrame();
+            Step();
         }
     }
 
@@ -49,14 +61,14 @@ class ShowRunner : IDisposable
             {
                 return;
             }
-            Shell.RunOneFrame();
+            Step();
         }
         throw new TimeoutException("Not reached in " + max_frames + " frames: " + what);
     }
 
     public void Until_Mode(GameScene.GameModes mode, int max_frames = 1500)
     {
-        Until(() => Game_Scene != null && Game_Scene.Current_GameMode == mode && Game_Scene.Transition_Status == GameScene.TransitionStatus.FadedIn, max_frames, mode.ToString());
+        Until(() => Game_Scene != null && Game_Scene.Current_GameMode == mode && Game_Scene.Previous_GameMode == mode && Game_Scene.Transition_Status == GameScene.TransitionStatus.FadedIn, max_frames, mode.ToString());
     }
 
     /// <summary>

@@ -87,6 +87,67 @@ namespace ThePerfectMatch.Menus
         
         //-----------------------------------------------Methods
         // Scene
+        /// <summary>
+        /// Logo at the top, hosts off to each side, the six entries in the selector at the bottom
+        /// and the current entry's description in the middle.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            Logo_BG = Create_Gui(null, "Game/Menus/Logo/SmallLogo_BG", 0, 0);
+            Logo_The = Create_Gui(null, "Game/Menus/Logo/SmallLogo_The", -80, -30);
+            Logo_Perfect = Create_Gui(null, "Game/Menus/Logo/SmallLogo_Perfect", 0, 0);
+            Logo_Match = Create_Gui(null, "Game/Menus/Logo/SmallLogo_Match", 50, 35);
+            Logo_Frame = new Frame();
+            foreach (GuiAction part in new GuiAction[] { Logo_BG, Logo_The, Logo_Perfect, Logo_Match })
+            {
+                Logo_Frame.Add_Frame(part.General_Frame);
+                part.Bounce_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
+            Logo = new GuiAction(Settings, this, Scene_Layer, Logo_Frame);
+            Logo.General_Frame.Pos = new Vector3(640, 40, 0);
+            Logo.MoveY_Start = -685;
+            Logo.MoveY_Finish = 50;
+            Logo.MoveY_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            Male_Host = new MaleHost(Settings, this);
+            Female_Host = new FemaleHost(Settings, this);
+            foreach (Host host in new Host[] { Male_Host, Female_Host })
+            {
+                host.Parts.Add_to_Layer(Scene_Layer);
+                host.Parts.General_Frame.Pos = new Vector3(640, 420, 0);
+                host.Set_MoveIn();
+            }
+
+            MatchUp_Selection = Create_Selection("Match Up", "Game/Menus/Main/Desc_MatchUp", out MatchUp, out MatchUp_Text, out MatchUp_Description);
+            Options_Selection = Create_Selection("Options", "Game/Menus/Main/Desc_Options", out Options, out Options_Text, out Options_Description);
+            Ratings_Selection = Create_Selection("Ratings", "Game/Menus/Main/Desc_Ratings", out Ratings, out Ratings_Text, out Ratings_Description);
+            Tutorial_Selection = Create_Selection("Tutorial", "Game/Menus/Main/Desc_Tutorial", out Tutorial, out Tutorial_Text, out Tutorial_Description);
+            ExitGame_Selection = Create_Selection("Exit", "Game/Menus/Main/Desc_Exit", out ExitGame, out ExitGame_Text, out ExitGame_Description);
+            BuyGame_Selection = Create_Selection("Buy", "Game/Menus/Main/Desc_Buy", out BuyGame, out BuyGame_Text, out BuyGame_Description);
+            GameBought_ThankYou = Load_Texture2D("Game/Menus/Main/Desc_Bought");
+
+            Main_Selections = new Selectables(this, new Selection[] { MatchUp_Selection, Options_Selection, Ratings_Selection, Tutorial_Selection, ExitGame_Selection, BuyGame_Selection });
+            Main_Selector = new Selector(Settings, this, Scene_Layer, Main_Selections);
+            Main_Selector.Body.General_Frame.Pos = new Vector3(640, 560, 0);
+
+            // The descriptions pop in on their own panel, away from the selector.
+            Main_Selector.Body_Frame.Remove_Frame(Main_Selector.Attachments_Frame);
+            Description_Frame.Add_Frame(Main_Selector.Attachments_Frame);
+            Descriptions = new GuiAction(Settings, this, Scene_Layer, Description_Frame);
+            Descriptions.General_Frame.Pos = new Vector3(640, 320, 0);
+
+            Help = Create_Gui(Scene_Layer, "Game/Menus/Main/Help_Main", 640, 670);
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+            // Back at zero after each line's pause, when the next host speaks.
+            Voice_Timer = new Timer(Time_Manager);
+            Voice_Timer.OnLimitReach = LimitAction.No_Action;
+        }
+
         public override void Update()
         {
             base.Update();       

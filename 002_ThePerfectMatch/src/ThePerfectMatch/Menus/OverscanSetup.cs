@@ -124,8 +124,9 @@ namespace ThePerfectMatch.Menus
 
 			if( Controller_in_Use.Start_Down() )
 			{
-				// Settings are saved under "Settings" before going back to the main menu, so the
-				// new overscan persists.
+				// Settings are saved under "Settings" in "Saved Data" before going back to the main
+				// menu, so the new overscan persists.
+				Storage_Manager.Set_Container( "Saved Data" );
 				Storage_Manager.Save
 				( 
 					MainGameScene.Options_Settings, 

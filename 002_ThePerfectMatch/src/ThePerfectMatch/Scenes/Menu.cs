@@ -119,6 +119,19 @@ internal class Menu : Scene
         return gui;
     }
 
+    /// <summary>
+    /// A selector entry: its title text and its description, which shows while it is current.
+    /// </summary>
+    public Selection Create_Selection(string title, string description, out GuiAction title_gui, out Text title_text, out GuiAction description_gui)
+    {
+        title_text = Create_Text(title);
+        title_gui = new GuiAction(Settings, this, title_text.Body);
+        description_gui = Create_Gui(null, description, 0, 0);
+        Selection selection = new Selection(title_gui);
+        selection.Add_Content(description_gui);
+        return selection;
+    }
+
     // Notes about the scene update.
     public override void Update()
     {
