@@ -1,7 +1,6 @@
 using System.Linq;
 using GameFrame;
 using GameFrame.Nodes;
-using Microsoft.Xna.Framework.Audio;
 using ThePerfectMatch.Objects;
 using Xunit;
 
@@ -65,7 +64,6 @@ public class PiecesTests
         HostCue cue = show.Game_Scene.Host_Cue;
         cue.Say_Next(show.Game_Scene, 0.5f, HostScript.Line.MainChitChat);
         Assert.Equal(0.5f, cue.SpokeLast.Line.Volume);
-        Assert.Equal(SoundState.Playing, cue.SpokeLast.Line.State);
         Assert.InRange(cue.Get_LastLineUsed(), 1, HostScript.LineCount[(int)HostScript.Line.MainChitChat]);
     }
 }

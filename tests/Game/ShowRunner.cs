@@ -40,6 +40,28 @@ class ShowRunner : IDisposable
         Shell.RunOneFrame();
     }
 
+    /// <summary>
+    /// Starts the game and plays it to the main menu with one pad: Start on the splash screen,
+    /// then Start on overscan setup the first time (no saved settings yet).
+    /// </summary>
+    public static ShowRunner At_Main(out VirtualPad pad, string storage_root = null)
+    {
+        ShowRunner show = new ShowRunner(storage_root);
+        show.Until_Mode(GameScene.GameModes.Splash);
+        pad = show.Add_Pad();
+        show.Frames(100);
+        show.Press(pad, Buttons.Start);
+        show.Until(() => show.Game_Scene.Current_GameMode != GameScene.GameModes.Splash, 300, "left splash");
+        if (show.Game_Scene.Current_GameMode == GameScene.GameModes.OverscanSetup)
+        {
+            show.Until_Mode(GameScene.GameModes.OverscanSetup);
+            show.Press(pad, Buttons.Start);
+        }
+        show.Until_Mode(GameScene.GameModes.Main);
+        show.Frames(280);
+        return show;
+    }
+
     public GameScene Game_Scene => (GameScene)Scene_Manager.Find_Scene("GameScene");
 
     public void Frames(int count)
