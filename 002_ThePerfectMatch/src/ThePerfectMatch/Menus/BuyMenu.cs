@@ -17,6 +17,23 @@ internal class BuyMenu : Menu
        
     }
 
+    /// <summary>
+    /// The buy panel in the middle, the button help at the bottom; each pops in over 0.5 s.
+    /// </summary>
+    public override void Load()
+    {
+        base.Load();
+
+        Buy = Create_Gui(Scene_Layer, "Game/Menus/Desc_Buy", 640, 320);
+        Buy.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+        Help = Create_Gui(Scene_Layer, "Game/Menus/Help_Buy", 640, 670);
+        Help.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+        Scene_Timer = new Timer(Time_Manager);
+        Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+        Scene_Timer.OnLimitReach = LimitAction.Hold;
+    }
+
     public override void Update()
     {
         base.Update();

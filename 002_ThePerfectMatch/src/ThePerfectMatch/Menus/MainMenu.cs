@@ -139,6 +139,11 @@ namespace ThePerfectMatch.Menus
             Descriptions.General_Frame.Pos = new Vector3(640, 320, 0);
 
             Help = Create_Gui(Scene_Layer, "Game/Menus/Main/Help_Main", 640, 670);
+            foreach (GuiAction panel in new GuiAction[] { Main_Selector.Body, Descriptions, Help })
+            {
+                panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+                panel.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
 
             Scene_Timer = new Timer(Time_Manager);
             Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));

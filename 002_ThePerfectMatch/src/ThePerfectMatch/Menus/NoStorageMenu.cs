@@ -17,6 +17,21 @@ internal class NoStorageMenu : Menu
        
     }
 
+    /// <summary>
+    /// The no-storage notice in the middle of the screen; it pops in over 0.5 s.
+    /// </summary>
+    public override void Load()
+    {
+        base.Load();
+
+        NoStorage = Create_Gui(Scene_Layer, "Game/Menus/Desc_NoStorage", 640, 360);
+        NoStorage.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+        Scene_Timer = new Timer(Time_Manager);
+        Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+        Scene_Timer.OnLimitReach = LimitAction.Hold;
+    }
+
     public override void Update()
     {
         base.Update();

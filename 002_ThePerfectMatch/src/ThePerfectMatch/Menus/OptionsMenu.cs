@@ -98,6 +98,141 @@ namespace ThePerfectMatch.Menus
         #region Methods
 
         #region Screen Methods
+        /// <summary>
+        /// Header at the top, the six entries in a column in the middle, the current entry's icon
+        /// (over the gold star) on the left and its description on the right, help at the bottom.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            Header_Text = Create_Text("Options");
+            Header_Text.Body.Pos = new Vector3(-66, -16, 0);
+            Header = new GuiNs.GuiAction(Settings, this, Scene_Layer, Header_Text.Body);
+            Header.General_Frame.Pos = new Vector3(640, 50, 0);
+            Header.MoveY_Start = -200;
+            Header.MoveY_Finish = 0;
+            Header.MoveY_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            GoldStar = Create_Gui(Scene_Layer, "Game/Menus/Gold_Star", 220, 330);
+            GoldStar.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            // Entries show their value in their title.
+            Voice_Selection = Create_Selection("Voices: " + ((int)(MainGameScene.Options_Settings.VoiceLevel * 100)) + "%",
+                "Game/Menus/Options/Desc_Voices", out Voices, out Voices_Text, out Voices_Description);
+            Effects_Selection = Create_Selection("Effects: " + ((int)(MainGameScene.Options_Settings.EffectLevel * 100)) + "%",
+                "Game/Menus/Options/Desc_Effects", out Effects, out Effects_Text, out Effects_Description);
+            Music_Selection = Create_Selection("Music: " + ((int)(MainGameScene.Options_Settings.MusicLevel * 100)) + "%",
+                "Game/Menus/Options/Desc_Music", out Music, out Music_Text, out Music_Description);
+            ScreenAdjust_Selection = Create_Selection("Screen Adjust",
+                "Game/Menus/Options/Desc_ScreenAdjust", out ScreenAdjust, out ScreenAdjust_Text, out ScreenAdjust_Description);
+            Overscan_Selection = Create_Selection("Overscan: " + ((int)(MainGameScene.Options_Settings.OverscanAmount * 100)) + "%",
+                "Game/Menus/Options/Desc_Overscan", out Overscan, out Overscan_Text, out Overscan_Description);
+            Credits_Selection = Create_Selection("Credits",
+                "Game/Menus/Options/Desc_Credits", out Credits, out Credits_Text, out Credits_Description);
+
+            // Gauges sit under their entry's description.
+            ScreenAdjust_Gauge = new ElementNs.Image(Load_Texture2D("Game/Menus/Options/ScreenAdjust_Gauge"));
+            ScreenAdjust_Gauge.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            ScreenAdjust_Gauge_Frame.Add_Image(ScreenAdjust_Gauge);
+            ScreenAdjust_Gauge_Text = Create_Text("X: " + ((int)(MainGameScene.Options_Settings.Positioning_X * 100)) +
+                "%/" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
+            ScreenAdjust_Gauge_Text.Body.Pos = new Vector3(-48, -32, 1);
+            ScreenAdjust_Gauge_Frame.Add_Frame(ScreenAdjust_Gauge_Text.Body);
+            ScreenAdjust_Gauge_Frame.Pos = new Vector3(0, 130, 0);
+            ScreenAdjust_Description.Img.Add_Frame(ScreenAdjust_Gauge_Frame);
+
+            Overscan_Gauge = new ElementNs.Image(Load_Texture2D("Game/Menus/Options/Overscan_Gauge"));
+            Overscan_Gauge.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            Overscan_Gauge.Pos = new Vector3(0, 130, 0);
+            Overscan_Description.Img.Add_Image(Overscan_Gauge);
+
+            // Credits pages show under the credits description; Update_Credits swaps the page.
+            Credits_List = new Texture2D[6];
+            for (int i = 0; i < Credits_List.Length; i++)
+            {
+                Credits_List[i] = Load_Texture2D("Game/Menus/Options/Desc_Credits_Page" + (i + 1));
+            }
+            Credits_List_Gui = Create_Gui(null, "Game/Menus/Options/Desc_Credits_Page1", 0, 0);
+            Credits_List_Gui.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.2f));
+            Credits_List_Gui.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.4f));
+            GameNs.Frame Credits_Pages_Frame = new GameFrame.Nodes.Frame();
+            Credits_Pages_Frame.Add_Frame(Credits_List_Gui.General_Frame);
+            Credits_Pages = new GuiNs.GuiAction(Settings, this, Credits_Pages_Frame);
+            Credits_Pages.General_Frame.Pos = new Vector3(0, 130, 0);
+            Credits_Selection.Add_Content(Credits_Pages);
+
+            Voices_Icon = Create_Gui(null, "Game/Menus/Options/Icon_Voices", 0, 0);
+            Effects_Icon = Create_Gui(null, "Game/Menus/Options/Icon_Effects", 0, 0);
+            Music_Icon = Create_Gui(null, "Game/Menus/Options/Icon_Music", 0, 0);
+            ScreenAdjust_Icon = Create_Gui(null, "Game/Menus/Options/Icon_ScreenAdjust", 0, 0);
+            Overscan_Icon = Create_Gui(null, "Game/Menus/Options/Icon_Overscan", 0, 0);
+            Credits_Icon = Create_Gui(null, "Game/Menus/Options/Icon_Credits", 0, 0);
+            Voice_Selection.Add_Content(Voices_Icon);
+            Effects_Selection.Add_Content(Effects_Icon);
+            Music_Selection.Add_Content(Music_Icon);
+            ScreenAdjust_Selection.Add_Content(ScreenAdjust_Icon);
+            Overscan_Selection.Add_Content(Overscan_Icon);
+            Credits_Selection.Add_Content(Credits_Icon);
+
+            Options_Selections = new GuiNs.Selectables(this, new GuiNs.Selection[] { Voice_Selection, Effects_Selection, Music_Selection,
+                ScreenAdjust_Selection, Overscan_Selection, Credits_Selection });
+            Options_Selector = new GuiNs.Selector(Settings, this, Scene_Layer, Options_Selections);
+            // A column: up and down step through the entries; it slides in from the left.
+            Options_Selector.Set_X_Path(new GuidedPoint[] { new GuidedPoint(0, 0, 0, 0), new GuidedPoint(0, 100, 0, 0) });
+            Options_Selector.Set_Y_Path(new GuidedPoint[] { new GuidedPoint(-150, 0, 0, 0), new GuidedPoint(150, 100, 0, 0) });
+            Options_Selector.Body.General_Frame.Pos = new Vector3(440, 314, 0);
+            Options_Selector.Body.MoveX_Start = -800;
+            Options_Selector.Body.MoveX_Finish = 0;
+            Options_Selector.Body.MoveX_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            foreach (GuiNs.Selection selection in Options_Selections.Selections)
+            {
+                foreach (GuiNs.GuiAction content in selection.AttachedContent)
+                {
+                    content.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.25));
+                    content.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.25));
+                }
+            }
+
+            // Descriptions pop in on their own panel on the right, icons on theirs on the left.
+            Options_Selector.Body_Frame.Remove_Frame(Options_Selector.Attachments_Frame);
+            Description_Frame.Add_Frame(Options_Selector.Attachments_Frame);
+            foreach (GuiNs.GuiAction icon in new GuiNs.GuiAction[] { Voices_Icon, Effects_Icon, Music_Icon, ScreenAdjust_Icon, Overscan_Icon, Credits_Icon })
+            {
+                Options_Selector.Attachments_Frame.Remove_Frame(icon.General_Frame);
+                Icon_Frame.Add_Frame(icon.General_Frame);
+            }
+            Icons = new GuiNs.GuiAction(Settings, this, Scene_Layer, Icon_Frame);
+            Icons.General_Frame.Pos = new Vector3(220, 330, 0);
+            Icons.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            Descriptions = new GuiNs.GuiAction(Settings, this, Scene_Layer, Description_Frame);
+            Descriptions.General_Frame.Pos = new Vector3(960, 280, 0);
+            Descriptions.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            Help = Create_Gui(Scene_Layer, "Game/Menus/Options/Help_Options", 640, 660);
+            Help.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(2));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+
+            // Holds at each limit Change_Credits_Page and Update_Credits set; idle at zero.
+            Credits_Timer = new Timer(Time_Manager);
+            Credits_Timer.Set_Limit(TimeSpan.FromSeconds(0));
+            Credits_Timer.OnLimitReach = LimitAction.Hold;
+
+            // Spaces out the steps of a held direction; back at zero at its limit.
+            Delay_Timer2 = new Timer(Time_Manager);
+            Delay_Timer2.Set_Limit(TimeSpan.FromSeconds(Delay_Limit));
+            Delay_Timer2.OnLimitReach = LimitAction.No_Action;
+
+            // How long one direction has been held (see Run).
+            DelayLimit_Timer = new Timer(Time_Manager);
+            DelayLimit_Timer.Set_Limit(TimeSpan.FromSeconds(1));
+            DelayLimit_Timer.OnLimitReach = LimitAction.Hold;
+        }
+
         public override void Update()               // Update
         {
             base.Update();
@@ -167,6 +302,82 @@ namespace ThePerfectMatch.Menus
         }
 
         /// <summary>
+        /// Left and right change the current entry's value (the right stick moves the screen
+        /// position), and the credits page swap runs every frame.
+        /// </summary>
+        public override void Run()                  // Run
+        {
+            if (Init == true)
+            {
+                Init = false;
+            }
+
+            switch (Options_Selector.Selection_List.CurrentSelection)
+            {
+                case 0:
+                    Change_Selection_Data(Voices_Text, "Voices: ", ref MainGameScene.Options_Settings.VoiceLevel);
+                    break;
+                case 1:
+                    Change_Selection_Data(Effects_Text, "Effects: ", ref MainGameScene.Options_Settings.EffectLevel);
+                    break;
+                case 2:
+                    Change_Selection_Data(Music_Text, "Music: ", ref MainGameScene.Options_Settings.MusicLevel);
+                    break;
+                case 3:
+                    Change_PositioningX_Data();
+                    Change_PositioningY_Data();
+                    break;
+                case 4:
+                    Change_Selection_Data(Overscan_Text, "Overscan: ", ref MainGameScene.Options_Settings.OverscanAmount);
+                    break;
+                case 5:
+                    Change_Credits_Page();
+                    break;
+            }
+
+            Update_Credits();
+
+            // INTERVAL
+            // A held direction steps every Delay_Limit seconds; once DelayLimit_Timer has seen it
+            // held for its full second, four times as often. Letting go, or any input that stops
+            // DelayLimit_Timer, starts the count again.
+            bool Holding = false;
+            switch (Pressing_Dir)
+            {
+                case PressingDirection.Left:
+                    Holding = Controller_in_Use.DPadLeft_Down() || Controller_in_Use.LeftThumbstickLeft_Down() ||
+                        Controller_in_Use.RightThumbstickLeft_Down();
+                    break;
+                case PressingDirection.Right:
+                    Holding = Controller_in_Use.DPadRight_Down() || Controller_in_Use.LeftThumbstickRight_Down() ||
+                        Controller_in_Use.RightThumbstickRight_Down();
+                    break;
+                case PressingDirection.Up:
+                    Holding = Controller_in_Use.RightThumbstickUp_Down();
+                    break;
+                case PressingDirection.Down:
+                    Holding = Controller_in_Use.RightThumbstickDown_Down();
+                    break;
+            }
+            if (Holding == false)
+            {
+                Pressing_Dir = PressingDirection.Nothing;
+                DelayLimit_Timer.Stop();
+            }
+            else if (DelayLimit_Timer.IsActive == false && DelayLimit_Timer.Get_Time() == TimeSpan.FromSeconds(0))
+            {
+                DelayLimit_Timer.Play();
+            }
+
+            if (DelayLimit_Timer.Get_Time() == DelayLimit_Timer.Get_Limit())
+                Delay_Timer2.Set_Limit(TimeSpan.FromSeconds(Delay_Limit / 4));
+            else
+                Delay_Timer2.Set_Limit(TimeSpan.FromSeconds(Delay_Limit));
+
+            base.Run();
+        }
+
+        /// <summary>
         /// No outro animation is played, so Exit finishes on the first call.
         /// </summary>
         public override void Exit()         // Sent to SceneManager: Exit has finished.
@@ -211,8 +422,9 @@ namespace ThePerfectMatch.Menus
 
                 if (Controller_in_Use.A_Down())
                 {
-                    // The whole Options_Settings object is saved under the "Settings" name. X
-                    // loads from that same name.
+                    // The whole Options_Settings object is saved under the "Settings" name in
+                    // "Saved Data" (a rated show leaves "Ratings" selected). X loads from there.
+                    Storage_Manager.Set_Container("Saved Data");
                     Storage_Manager.Save(MainGameScene.Options_Settings, MainGameScene.Options_Settings.GetType(),
                         "Settings");
 
@@ -226,6 +438,7 @@ namespace ThePerfectMatch.Menus
                 // the delay restarts.
                 if (Controller_in_Use.X_Down())
                 {
+                    Storage_Manager.Set_Container("Saved Data");
                     if (Storage_Manager.File_Exists("Settings") == true)
                     {
                         OptionsData Data = (OptionsData)Storage_Manager.Load(MainGameScene.Options_Settings.GetType(),
@@ -250,7 +463,7 @@ namespace ThePerfectMatch.Menus
                         Overscan_Text.Set_Text("Overscan: " + ((int)(MainGameScene.Options_Settings.OverscanAmount * 100)) + "%");
 
                         ScreenAdjust_Gauge_Text.Set_Text("X: " + ((int)(MainGameScene.Options_Settings.Positioning_X * 100)) +
-                            "/%" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
+                            "%/" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
                         Sound_Pop1.Play(Settings.EffectLevel);
                     }
                     else
@@ -273,7 +486,7 @@ namespace ThePerfectMatch.Menus
                     Overscan_Text.Set_Text("Overscan: " + ((int)(MainGameScene.Options_Settings.OverscanAmount * 100)) + "%");
 
                     ScreenAdjust_Gauge_Text.Set_Text("X: " + ((int)(MainGameScene.Options_Settings.Positioning_X * 100)) +
-                         "/%" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
+                         "%/" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
 
                     DelayLimit_Timer.Stop();
                     Delay_Timer.Play();
@@ -325,7 +538,7 @@ namespace ThePerfectMatch.Menus
                             MainGameScene.Options_Settings.Positioning_X = 0;
 
                         ScreenAdjust_Gauge_Text.Set_Text("X: " + ((int)(MainGameScene.Options_Settings.Positioning_X * 100)) +
-                            "/%" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
+                            "%/" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
 
                         Delay_Timer2.Play();
                         Sound_Click1.Play(Settings.EffectLevel);
@@ -343,7 +556,7 @@ namespace ThePerfectMatch.Menus
                             MainGameScene.Options_Settings.Positioning_X = 1;
 
                         ScreenAdjust_Gauge_Text.Set_Text("X: " + ((int)(MainGameScene.Options_Settings.Positioning_X * 100)) +
-                             "/%" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
+                             "%/" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
 
                         Delay_Timer2.Play();
                         Sound_Click2.Play(Settings.EffectLevel);
@@ -371,7 +584,7 @@ namespace ThePerfectMatch.Menus
                             MainGameScene.Options_Settings.Positioning_Y = 0;
 
                         ScreenAdjust_Gauge_Text.Set_Text("X: " + ((int)(MainGameScene.Options_Settings.Positioning_X * 100)) +
-                            "/%" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
+                            "%/" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
 
                         Delay_Timer2.Play();
                         Sound_Click1.Play(Settings.EffectLevel);
@@ -388,7 +601,7 @@ namespace ThePerfectMatch.Menus
                             MainGameScene.Options_Settings.Positioning_Y = 1;
 
                         ScreenAdjust_Gauge_Text.Set_Text("X: " + ((int)(MainGameScene.Options_Settings.Positioning_X * 100)) +
-                             "/%" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
+                             "%/" + "Y: " + ((int)(MainGameScene.Options_Settings.Positioning_Y * 100)) + "%");
 
                         Delay_Timer2.Play();
                         Sound_Click2.Play(Settings.EffectLevel);

@@ -127,6 +127,8 @@ internal class Menu : Scene
         title_text = Create_Text(title);
         title_gui = new GuiAction(Settings, this, title_text.Body);
         description_gui = Create_Gui(null, description, 0, 0);
+        description_gui.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.25));
+        description_gui.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.25));
         Selection selection = new Selection(title_gui);
         selection.Add_Content(description_gui);
         return selection;
