@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework.Input;
 using System.IO;
 using System.Reflection;
@@ -60,6 +61,24 @@ class ShowRunner : IDisposable
         show.Until_Mode(GameScene.GameModes.Main);
         show.Frames(280);
         return show;
+    }
+
+    /// <summary>
+    /// A shortcut for working on one show screen: sets the show up as GameSetupMenu does (one
+    /// match maker per given pad's player, the chosen level) and asks GameScene for the mode.
+    /// Tests of the jobs go through GameSetupMenu with the pad instead.
+    /// </summary>
+    public void Jump_Into_Show(GameScene.GameModes mode, ThePerfectMatch.Objects.GameShow.MatchLevel level)
+    {
+        ThePerfectMatch.Objects.GameShow game_show = Game_Scene.Game_Show;
+        game_show.Init_GameShow();
+        game_show.Match_Level = level;
+        game_show.Set_GameShow(Game_Scene, Scene_Manager.Player_Manager.Players.Select(p => new ThePerfectMatch.Objects.MatchMaker(p)).ToArray());
+        game_show.Take_All_Candidates_Picture(Scene_Manager.Graphics_2D);
+        game_show.Current_MatchMaker = game_show.Active_MatchMakers[0];
+        Game_Scene.InGameShow = true;
+        Game_Scene.Next_GameMode = mode;
+        Until_Mode(mode);
     }
 
     public GameScene Game_Scene => (GameScene)Scene_Manager.Find_Scene("GameScene");

@@ -355,7 +355,8 @@ namespace ThePerfectMatch.Menus
 
         /// <summary>
         /// Records the pick on the current matchmaker and moves it from undecided to decided. It
-        /// adds the candidate to the chosen list, saves, and returns to Pause.
+        /// adds the candidate to the chosen list, greys it out so no one picks it again, saves,
+        /// and returns to Pause.
         /// </summary>
         public void Make_Match(Participant candidate)
         {
@@ -373,6 +374,7 @@ namespace ThePerfectMatch.Menus
             }
 
             MainGameScene.Game_Show.Chosen_Candidates.Add(candidate);
+            candidate.Choose();
             MainGameScene.Game_Show.Save_Match_Data(MainGameScene.Game_Show.Current_MatchMaker);
             Switch_to_GameMode(GameScene.GameModes.Pause);
         }
