@@ -57,6 +57,12 @@ class VirtualPad : IDisposable
         SDL_JoystickSetVirtualAxis(Joystick, 1, (short)(y * 32767));
     }
 
+    public void Right_Stick(float x, float y)
+    {
+        SDL_JoystickSetVirtualAxis(Joystick, 2, (short)(x * 32767));
+        SDL_JoystickSetVirtualAxis(Joystick, 3, (short)(y * 32767));
+    }
+
     public void Dispose()
     {
         SDL_JoystickClose(Joystick);

@@ -58,6 +58,111 @@ namespace ThePerfectMatch.Menus
 
         }
 
+        /// <summary>
+        /// The interviewed candidate (the one picked on the select screen) stands on the right with
+        /// the name below; on the left the info panel shows the candidate asked about, with the
+        /// cost, over the description of the questions. Answers slide across the middle.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            MainGameScene.Game_Show.GameShow_State = GameShow.GameShowState.Candidate;
+            CurrentCost = 2;
+
+            Candidate = MainGameScene.Game_Show.Selected_Candidate;
+            Candidate.Parts.Add_to_Layer(Scene_Layer);
+            Candidate.Parts.General_Frame.Pos = new Vector3(640, 380, 0);
+            Candidate.Set_MoveIn();
+            Candidate.Parts.MoveX_Start = 1000;
+            Candidate.Parts.MoveX_Finish = 400;
+            Candidate.Body.IsActive = false;
+
+            Name_Text = Create_Text(Candidate.Name);
+            Name_Text.Body.Pos = new Vector3(-80, -16, 0);
+            Name = new GuiAction(Settings, this, Scene_Layer, Name_Text.Body);
+            // Z 30 puts the name in front of the participant's parts.
+            Name.General_Frame.Pos = new Vector3(1040, 380, 30);
+            Name.MoveY_Start = 450;
+            Name.MoveY_Finish = 250;
+            Name.MoveY_Timer.Set_Limit(TimeSpan.FromSeconds(0.4));
+
+            MatchMakerInfo_Text = Create_Text(MainGameScene.Game_Show.Current_MatchMaker.Name + "  :  " + MainGameScene.Game_Show.Current_MatchMaker.MatchPoints + " MP");
+            MatchMakerInfo_Text.Body.Pos = new Vector3(-150, -16, 0);
+            MatchMakerInfo = new GuiAction(Settings, this, Scene_Layer, MatchMakerInfo_Text.Body);
+            MatchMakerInfo.General_Frame.Pos = new Vector3(200, 50, 0);
+
+            // Every candidate's picture waits in its own frame; Change_Candidate shows one.
+            for (int index = 0; index < 20; index++)
+            {
+                Candidate_in_Question_Picture[index] = new Frame();
+                Candidate_in_Question_Picture[index].Add_Frame(MainGameScene.Game_Show.Candidates[index].Picture_Frame);
+            }
+            if (MainGameScene.Game_Show.Candidates[Candidate_Num].Equals(Candidate))
+            {
+                Candidate_Num++;
+            }
+            Candidate_in_Question_Frame.Scl = new Vector3(.75f, .75f, 1);
+            Candidate_in_Question_Name = Create_Text("");
+            Candidate_in_Question_Name.Body.Pos = new Vector3(-80, 80, 0);
+            Change_Candidate();
+
+            Question_Text = Create_Text("Ask " + Candidate.Name + " about:");
+            Question_Text.Body.Pos = new Vector3(-200, -140, 0);
+            Cost_Text = Create_Text("Cost: " + CurrentCost + " MP");
+            Cost_Text.Body.Pos = new Vector3(-80, 115, 0);
+            Info_Frame.Add_Frame(Question_Text.Body);
+            Info_Frame.Add_Frame(Candidate_in_Question_Frame);
+            Info_Frame.Add_Frame(Candidate_in_Question_Name.Body);
+            Info_Frame.Add_Frame(Cost_Text.Body);
+            Info = new GuiAction(Settings, this, Scene_Layer, Info_Frame);
+            Info.General_Frame.Pos = new Vector3(430, 250, 0);
+
+            Desc_Is = new Image(Load_Texture2D("Game/Menus/Candidate/Desc_Is"));
+            Desc_Questions = new Image(Load_Texture2D("Game/Menus/Candidate/Desc_Questions"));
+            Desc_ChangeCandidate = new Image(Load_Texture2D("Game/Menus/Candidate/Desc_ChangeCandidate"));
+            Desc_Is.Pos = new Vector3(-210, -50, 0);
+            Desc_Questions.Pos = new Vector3(210, -50, 0);
+            Desc_ChangeCandidate.Pos = new Vector3(0, 50, 0);
+            foreach (Image desc in new Image[] { Desc_Is, Desc_Questions, Desc_ChangeCandidate })
+            {
+                desc.Pos_Cntr = new Vector3(.5f, .5f, 0);
+                Desc_Frame.Add_Image(desc);
+            }
+            Description = new GuiAction(Settings, this, Scene_Layer, Desc_Frame);
+            Description.General_Frame.Pos = new Vector3(430, 510, 0);
+
+            Help = Create_Gui(Scene_Layer, "Game/Menus/Help_ContestantCandidate", 640, 670);
+
+            foreach (GuiAction panel in new GuiAction[] { MatchMakerInfo, Info, Description, Help })
+            {
+                panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
+
+            // Show_Answer picks one image and slides the panel across, off screen on both sides.
+            Answered_Yes = new Image(Load_Texture2D("Game/Menus/Answer_Yes"));
+            Answered_No = new Image(Load_Texture2D("Game/Menus/Answer_No"));
+            Answered_Unknown = new Image(Load_Texture2D("Game/Menus/Answer_Unknown"));
+            foreach (Image answer in new Image[] { Answered_Yes, Answered_No, Answered_Unknown })
+            {
+                answer.Pos_Cntr = new Vector3(.5f, .5f, 0);
+                answer.IsActive = false;
+                Answer_Frame.Add_Image(answer);
+            }
+            Answer = new GuiAction(Settings, this, Scene_Layer, Answer_Frame);
+            Answer.General_Frame.Pos = new Vector3(640, 330, 5);
+            Answer.MoveX_Start = -1000;
+            Answer.MoveX_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+            // Holds an answer on screen, then goes back to zero, which sends it out.
+            Answer_Timer = new Timer(Time_Manager);
+            Answer_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+            Answer_Timer.OnLimitReach = LimitAction.No_Action;
+        }
+
         public override void Update()
         {
             base.Update();

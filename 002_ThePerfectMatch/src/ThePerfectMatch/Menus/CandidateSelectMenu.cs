@@ -63,6 +63,92 @@ namespace ThePerfectMatch.Menus
 
         }
 
+        /// <summary>
+        /// The 20 pictures in a 5 by 4 grid on the left, the chosen candidate standing on the
+        /// right with the name below and the interests beside, the match maker's points at the top
+        /// and the help at the bottom.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            MainGameScene.Game_Show.GameShow_State = GameShow.GameShowState.CandidateSelect;
+
+            CandidateList_Frame = new Frame();
+            for (int i = 0; i < Candidate_Pictures.Length; i++)
+            {
+                Participant candidate = MainGameScene.Game_Show.Candidates[i];
+                // The frames show this match maker's colour tags.
+                candidate.Framing.Color.r = MainGameScene.Game_Show.Current_MatchMaker.CandidateColors[i].r;
+                candidate.Framing.Color.g = MainGameScene.Game_Show.Current_MatchMaker.CandidateColors[i].g;
+                candidate.Framing.Color.b = MainGameScene.Game_Show.Current_MatchMaker.CandidateColors[i].b;
+                candidate.Parts.General_Frame.Pos = new Vector3(640, 380, 0);
+
+                Candidate_Pictures[i] = new GuiAction(Settings, this, new Frame());
+                Candidate_Pictures[i].Img.Add_Frame(candidate.Picture_Frame);
+                Candidate_Pictures[i].General_Frame.Pos = new Vector3(-260 + (i % 5) * 130, -195 + (i / 5) * 130, 0);
+                Candidate_Pictures[i].General_Frame.Scl = new Vector3(.6f, .6f, 1);
+                Candidate_Pictures[i].Bounce_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+                CandidateList_Frame.Add_Frame(Candidate_Pictures[i].General_Frame);
+            }
+            CandidateList = new GuiAction(Settings, this, Scene_Layer, CandidateList_Frame);
+            CandidateList.General_Frame.Pos = new Vector3(340, 350, 0);
+
+            // Hidden until Run, which slides the candidate in.
+            Candidate = MainGameScene.Game_Show.Candidates[CandidateNum];
+            Candidate.Parts.Add_to_Layer(Scene_Layer);
+            Candidate.Body.IsActive = false;
+
+            Candidate_Name_Text = Create_Text(Candidate.Name);
+            Candidate_Name_Text.Body.Pos = new Vector3(-80, -16, 0);
+            Candidate_Name = new GuiAction(Settings, this, Scene_Layer, Candidate_Name_Text.Body);
+            // Z 30 puts the name in front of the participant's parts.
+            Candidate_Name.General_Frame.Pos = new Vector3(1040, 380, 30);
+            Candidate_Name.MoveY_Start = 450;
+            Candidate_Name.Img.IsActive = false;
+
+            for (int i = 0; i < Interest_Text.Length; i++)
+            {
+                Interest_Text[i] = Create_Text(Candidate.Personal_Info.Interest.Subject[i].ToString());
+                Interest_Text[i].Body.Pos = new Vector3(-120, -80 + i * 40, 0);
+                Interests_Frame.Add_Frame(Interest_Text[i].Body);
+            }
+            Interests_Gui = new GuiAction(Settings, this, Scene_Layer, Interests_Frame);
+            Interests_Gui.General_Frame.Pos = new Vector3(800, 300, 0);
+            Interests_Gui.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.4));
+            Interests_Gui.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.3));
+            Interests_Gui.Img.IsActive = false;
+
+            MatchMakerInfo_Text = Create_Text(MainGameScene.Game_Show.Current_MatchMaker.Name + "  :  " + MainGameScene.Game_Show.Current_MatchMaker.MatchPoints + " MP");
+            MatchMakerInfo_Text.Body.Pos = new Vector3(-150, -16, 0);
+            MatchMakerInfo = new GuiAction(Settings, this, Scene_Layer, MatchMakerInfo_Text.Body);
+            MatchMakerInfo.General_Frame.Pos = new Vector3(200, 50, 0);
+
+            // The second half of the help names A (interview) only at the Deep level.
+            Help_P1 = new Image(Load_Texture2D("Game/Menus/CandidateSelect/Help_CandidateSelect_Part1"));
+            Help_P2 = new Image(Load_Texture2D(MainGameScene.Game_Show.Match_Level == GameShow.MatchLevel.Deep ?
+                "Game/Menus/CandidateSelect/Help_CandidateSelect_Part2_2" : "Game/Menus/CandidateSelect/Help_CandidateSelect_Part2_1"));
+            Help_P1.Pos_Cntr = Help_P2.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            Help_P1.Pos = new Vector3(-200, 0, 0);
+            Help_P2.Pos = new Vector3(200, 0, 0);
+            Help_Frame.Add_Image(Help_P1);
+            Help_Frame.Add_Image(Help_P2);
+            Help = new GuiAction(Settings, this, Scene_Layer, Help_Frame);
+            Help.General_Frame.Pos = new Vector3(640, 670, 0);
+
+            foreach (GuiAction panel in new GuiAction[] { CandidateList, MatchMakerInfo, Help })
+            {
+                panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+            Change_Timer = new Timer(Time_Manager);
+            Change_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            Change_Timer.OnLimitReach = LimitAction.Hold;
+        }
+
         public override void Update()
         {
             base.Update();

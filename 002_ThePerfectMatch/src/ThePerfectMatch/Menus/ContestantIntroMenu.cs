@@ -48,6 +48,44 @@ namespace ThePerfectMatch.Menus
 		)
 		{ }
 
+		/// <summary>
+		/// The contestant waits off screen to the left; the header and name sit left of where the
+		/// contestant stops, the name below the screen until it rises.
+		/// </summary>
+		public override void Load()
+		{
+			base.Load();
+
+			Contestant = MainGameScene.Game_Show.Contestant;
+			Contestant.Parts.Add_to_Layer( Scene_Layer );
+			Contestant.Parts.General_Frame.Pos = new Vector3( 640.0f, 420.0f, 0.0f );
+			Contestant.Parts.MoveX_Start = -1000.0f;
+
+			Header_Text = Create_Text( "Our Contestant" );
+			Header_Text.Body.Pos = new Vector3( -133.0f, -16.0f, 0.0f );
+			Header = new GuiAction( Settings, this, Scene_Layer, Header_Text.Body );
+			Header.General_Frame.Pos = new Vector3( 400.0f, 430.0f, 0.0f );
+			Header.PopIn_Timer.Set_Limit( TimeSpan.FromSeconds( 0.5 ) );
+			Header.PopOut_Timer.Set_Limit( TimeSpan.FromSeconds( 0.5 ) );
+
+			Name_Text = Create_Text( Contestant.Name );
+			Name_Text.Body.Pos = new Vector3( -9.5f * Contestant.Name.Length, -16.0f, 0.0f );
+			Name = new GuiAction( Settings, this, Scene_Layer, Name_Text.Body );
+			Name.General_Frame.Pos = new Vector3( 400.0f, 300.0f, 0.0f );
+			Name.MoveY_Start = 450.0f;
+			Name.MoveY_Finish = 200.0f;
+			Name.MoveY_Timer.Set_Limit( TimeSpan.FromSeconds( 0.75 ) );
+
+			Help = new Image( Load_Texture2D( "Game/Menus/Help_Skip" ) );
+			Help.Pos = new Vector3( 640.0f, 670.0f, 0.0f );
+			Help.Pos_Cntr = new Vector3( 0.5f, 0.5f, 0.0f );
+			Scene_Layer.Add_Image( Help );
+
+			Scene_Timer = new Timer( Time_Manager );
+			Scene_Timer.Set_Limit( TimeSpan.FromSeconds( 1.5 ) );
+			Scene_Timer.OnLimitReach = LimitAction.Hold;
+		}
+
 		public override void Update() { base.Update(); }
 
 		//-----------------------------------------------------------------------

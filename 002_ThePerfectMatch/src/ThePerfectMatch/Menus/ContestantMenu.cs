@@ -56,8 +56,8 @@ namespace ThePerfectMatch.Menus
         GuiAction Info;
         Text Cost_Text;
         /// <summary>
-        /// Match points charged per question. It is only assigned when the info panel swaps topics
-        /// in Run, so it stays 0 until the first switch. Personality keeps whatever value the
+        /// Match points charged per question. Load starts it at the appearance cost and Run
+        /// reassigns it when the info panel swaps topics. Personality keeps whatever value the
         /// previous topic left behind.
         /// </summary>
         int CurrentCost = 0;
@@ -138,6 +138,139 @@ namespace ThePerfectMatch.Menus
         {
             // Sized from Pref_Num so both arrays can be indexed by the same Cat_Num.
             Old_Pref_Num = new int[Pref_Num.Length];
+        }
+
+        /// <summary>
+        /// The contestant stands on the right with the name below and the header above; on the
+        /// left the info panel holds the three topics (only Appearance shows at first) and the
+        /// cost, over the description bar. Answers slide across the middle.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            MainGameScene.Game_Show.GameShow_State = GameShow.GameShowState.Contestant;
+            Appearance_Cost = 1;
+            Interest_Cost = 2;
+            CurrentCost = Appearance_Cost;
+
+            Contestant = MainGameScene.Game_Show.Contestant;
+            Contestant.Parts.Add_to_Layer(Scene_Layer);
+            Contestant.Parts.General_Frame.Pos = new Vector3(640, 380, 0);
+            Contestant.Set_MoveIn();
+            Contestant.Parts.MoveX_Start = 1000;
+            Contestant.Parts.MoveX_Finish = 400;
+            Contestant.Body.IsActive = false;
+
+            Header_Text = Create_Text("Preferred " + Info_State);
+            Header_Text.Body.Pos = new Vector3(-190, -16, 0);
+            Header = new GuiAction(Settings, this, Scene_Layer, Header_Text.Body);
+            Header.General_Frame.Pos = new Vector3(640, 50, 0);
+            Header.MoveY_Start = -200;
+            Header.MoveY_Finish = 0;
+            Header.MoveY_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            Name_Text = Create_Text(Contestant.Name);
+            Name_Text.Body.Pos = new Vector3(-80, -16, 0);
+            Name = new GuiAction(Settings, this, Scene_Layer, Name_Text.Body);
+            // Z 30 puts the name in front of the participant's parts.
+            Name.General_Frame.Pos = new Vector3(1040, 380, 30);
+            Name.MoveY_Start = 450;
+            Name.MoveY_Finish = 250;
+            Name.MoveY_Timer.Set_Limit(TimeSpan.FromSeconds(0.4));
+
+            MatchMakerInfo_Text = Create_Text(MainGameScene.Game_Show.Current_MatchMaker.Name + "  :  " + MainGameScene.Game_Show.Current_MatchMaker.MatchPoints + " MP");
+            MatchMakerInfo_Text.Body.Pos = new Vector3(-150, -16, 0);
+            MatchMakerInfo = new GuiAction(Settings, this, Scene_Layer, MatchMakerInfo_Text.Body);
+            MatchMakerInfo.General_Frame.Pos = new Vector3(200, 50, 0);
+
+            // Set_Question writes the question when Enter starts.
+            Appearance_Text = Create_Text("");
+            Appearance_Text.Body.Pos = new Vector3(-200, -100, 0);
+            Appearance_Description = new Image(Load_Texture2D("Game/Menus/Contestant/Desc_Appearance"));
+            Appearance_Frame.Add_Frame(Appearance_Text.Body);
+            Appearance_Frame.Add_Image(Appearance_Description);
+
+            Interests_Description = new Image(Load_Texture2D("Game/Menus/Contestant/Desc_Interests"));
+            for (int I = 0; I < 4; I++)
+            {
+                Interest_Text[I] = Create_Text("" + (Interests.Subjects)Interest_Num[I]);
+                Interest_Text[I].Body.Pos = new Vector3(-200, -180 + I * 40, 0);
+                Interests_Frame.Add_Frame(Interest_Text[I].Body);
+            }
+            Interests_Frame.Add_Image(Interests_Description);
+
+            Trait_1 = Create_Text("Outgoing?");
+            Trait_2 = Create_Text("Sociable?");
+            Trait_3 = Create_Text("Perceptive?");
+            Trait_4 = Create_Text("Attentive?");
+            Text[] traits = new Text[] { Trait_1, Trait_2, Trait_3, Trait_4 };
+            for (int I = 0; I < 4; I++)
+            {
+                traits[I].Body.Pos = new Vector3(-200, -180 + I * 40, 0);
+                Personality_Frame.Add_Frame(traits[I].Body);
+            }
+
+            // The topic descriptions sit low in their frames, on the description bar.
+            Appearance_Description.Pos_Cntr = Interests_Description.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            Appearance_Description.Pos = Interests_Description.Pos = new Vector3(0, 200, 1);
+            Appearance_Frame.IsActive = false;
+            Interests_Frame.IsActive = false;
+            Personality_Frame.IsActive = false;
+
+            Cost_Text = Create_Text("Cost: " + CurrentCost + " MP");
+            Cost_Text.Body.Pos = new Vector3(-200, 0, 0);
+            Info_Frame.Add_Frame(Appearance_Frame);
+            Info_Frame.Add_Frame(Interests_Frame);
+            Info_Frame.Add_Frame(Personality_Frame);
+            Info_Frame.Add_Frame(Cost_Text.Body);
+            Info = new GuiAction(Settings, this, Scene_Layer, Info_Frame);
+            Info.General_Frame.Pos = new Vector3(430, 300, 1);
+            Info.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.25));
+
+            Description = Create_Gui(Scene_Layer, "Game/Menus/Picture_BG", 430, 500);
+            Description.General_Frame.Scl = new Vector3(3.4f, 1, 1);
+
+            // The second half of the help (right stick changes the topic) only shows above Shallow.
+            Help_Frame = new Frame();
+            Help_P1 = new Image(Load_Texture2D("Game/Menus/Help_ContestantCandidate"));
+            Help_P2 = new Image(Load_Texture2D("Game/Menus/Contestant/Help_ChangeCriteria"));
+            Help_P1.Pos_Cntr = Help_P2.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            Help_P1.Pos = new Vector3(-200, 0, 0);
+            Help_P2.Pos = new Vector3(200, 0, 0);
+            Help_P2.IsActive = MainGameScene.Game_Show.Match_Level != GameShow.MatchLevel.Shallow;
+            Help_Frame.Add_Image(Help_P1);
+            Help_Frame.Add_Image(Help_P2);
+            Help = new GuiAction(Settings, this, Scene_Layer, Help_Frame);
+            Help.General_Frame.Pos = new Vector3(640, 670, 0);
+
+            foreach (GuiAction panel in new GuiAction[] { MatchMakerInfo, Info, Description, Help })
+            {
+                panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
+
+            // Show_Answer picks one image and slides the panel across, off screen on both sides.
+            Answered_Yes = new Image(Load_Texture2D("Game/Menus/Answer_Yes"));
+            Answered_No = new Image(Load_Texture2D("Game/Menus/Answer_No"));
+            Answered_Unknown = new Image(Load_Texture2D("Game/Menus/Answer_Unknown"));
+            foreach (Image answer in new Image[] { Answered_Yes, Answered_No, Answered_Unknown })
+            {
+                answer.Pos_Cntr = new Vector3(.5f, .5f, 0);
+                answer.IsActive = false;
+                Answer_Frame.Add_Image(answer);
+            }
+            Answer = new GuiAction(Settings, this, Scene_Layer, Answer_Frame);
+            Answer.General_Frame.Pos = new Vector3(640, 330, 5);
+            Answer.MoveX_Start = -1000;
+            Answer.MoveX_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+            // Holds an answer on screen, then goes back to zero, which sends it out.
+            Answer_Timer = new Timer(Time_Manager);
+            Answer_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+            Answer_Timer.OnLimitReach = LimitAction.No_Action;
         }
 
         public override void Update()
@@ -484,6 +617,34 @@ namespace ThePerfectMatch.Menus
                                 if (Controller_in_Use.A_Down())
                                 {
                                     Ask_Question_AreAll();
+                                    Delay_Timer.Play();
+                                }
+                            }
+
+                            // The four face buttons ask about the traits in Trait_1 to Trait_4.
+                            if (Info_State == InfoState.Personality)
+                            {
+                                if (Controller_in_Use.B_Down())
+                                {
+                                    Ask_Question_Trait(Trait_1, "Outgoing", Contestant.Personal_Info.Personality.Outgoing);
+                                    Delay_Timer.Play();
+                                }
+
+                                if (Controller_in_Use.Y_Down())
+                                {
+                                    Ask_Question_Trait(Trait_2, "Sociable", Contestant.Personal_Info.Personality.Sociable);
+                                    Delay_Timer.Play();
+                                }
+
+                                if (Controller_in_Use.X_Down())
+                                {
+                                    Ask_Question_Trait(Trait_3, "Perceptive", Contestant.Personal_Info.Personality.Perceptive);
+                                    Delay_Timer.Play();
+                                }
+
+                                if (Controller_in_Use.A_Down())
+                                {
+                                    Ask_Question_Trait(Trait_4, "Attentive", Contestant.Personal_Info.Personality.Attentive);
                                     Delay_Timer.Play();
                                 }
                             }
@@ -1067,6 +1228,34 @@ namespace ThePerfectMatch.Menus
                 Sound_Dud.Play(Settings.EffectLevel);
             }
         }
+        /// <summary>
+        /// Answers whether the contestant has the trait and writes the answer on its line, for the
+        /// same CurrentCost as the other questions.
+        /// </summary>
+        public void Ask_Question_Trait(Text trait, string name, PersonalityTraits.HasTrait has_trait)
+        {
+            if (MainGameScene.Game_Show.Current_MatchMaker.MatchPoints >= CurrentCost)
+            {
+                if (has_trait == PersonalityTraits.HasTrait.Yes)
+                {
+                    Answer_Yes();
+                }
+                else
+                {
+                    Answer_No();
+                }
+
+                trait.Set_Text(name + ": " + has_trait);
+
+                MainGameScene.Game_Show.Current_MatchMaker.MatchPoints -= CurrentCost;
+                MatchMakerInfo_Text.Set_Text(MainGameScene.Game_Show.Current_MatchMaker.Name + "  :  " + MainGameScene.Game_Show.Current_MatchMaker.MatchPoints + " MP");
+            }
+            else
+            {
+                Sound_Dud.Play(Settings.EffectLevel);
+            }
+        }
+
         public void Answer_Yes()
         {
             GiveAnswer_State = GiveAnswerState.Yes;

@@ -65,6 +65,98 @@ namespace ThePerfectMatch.Menus
         {
         }
 
+        /// <summary>
+        /// The header and the match maker's name at the top, the paging help at the bottom. The
+        /// info panel holds four spots, each labelled with the button that picks it, and five
+        /// groups of four candidates (picture and name) laid over the spots; it waits off screen
+        /// to the left, showing group 0.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            string name = MainGameScene.Game_Show.Current_MatchMaker.Name;
+
+            Header_Text = Create_Text("Make a Match");
+            Header_Text.Body.Pos = new Vector3(-114, -16, 0);
+            Header = new GuiAction(Settings, this, Scene_Layer, Header_Text.Body);
+            Header.General_Frame.Pos = new Vector3(640, 60, 0);
+
+            Name_Text = Create_Text(name);
+            Name_Text.Body.Pos = new Vector3(-9.5f * name.Length, -16, 0);
+            Name = new GuiAction(Settings, this, Scene_Layer, Name_Text.Body);
+            Name.General_Frame.Pos = new Vector3(640, 110, 0);
+
+            // X, A, B and Y in the order Controller_Input picks the shown slots.
+            Help_Choose = new Image[4];
+            string[] buttons = { "X", "A", "B", "Y" };
+            for (int i = 0; i < 4; i++)
+            {
+                Help_Choose[i] = new Image(Load_Texture2D("Game/Menus/MakeMatch/Help_MakeMatch_" + buttons[i]));
+                Help_Choose[i].Pos_Cntr = Help_Choose[i].Scl_Cntr = new Vector3(.5f, .5f, 0);
+                Help_Choose[i].Pos = new Vector3(0, 180, 0);
+                Help_Choose[i].Scl = new Vector3(.5f, .5f, 1);
+                Candidate_Spot[i] = new Frame();
+                Candidate_Spot[i].Pos = new Vector3(-375 + 250 * i, 0, 0);
+                Candidate_Spot[i].Add_Image(Help_Choose[i]);
+                Info_Frame.Add_Frame(Candidate_Spot[i]);
+            }
+
+            for (int i = 0; i < 5; i++)
+            {
+                Candidate_Group_Frame[i] = new Frame();
+                Info_Frame.Add_Frame(Candidate_Group_Frame[i]);
+            }
+
+            for (int i = 0; i < 20; i++)
+            {
+                Participant candidate = MainGameScene.Game_Show.Candidates[i];
+
+                Picture_Frame[i] = new Frame();
+                Picture_Frame[i].Add_Frame(candidate.Picture_Frame);
+
+                Candidate_Name[i] = Create_Text(candidate.Name);
+                Candidate_Name[i].Body.Pos = new Vector3(-9.5f * candidate.Name.Length, -16, 0);
+                Name_Frame[i] = new Frame();
+                Name_Frame[i].Pos = new Vector3(0, 120, 0);
+                Name_Frame[i].Add_Frame(Candidate_Name[i].Body);
+
+                Candidate_Frame[i] = new Frame();
+                Candidate_Frame[i].Pos = Candidate_Spot[i % 4].Pos;
+                Candidate_Frame[i].Add_Frame(Picture_Frame[i]);
+                Candidate_Frame[i].Add_Frame(Name_Frame[i]);
+                Candidate_Group_Frame[i / 4].Add_Frame(Candidate_Frame[i]);
+            }
+
+            // Enter shows the panel as it slides in.
+            Info_Frame.IsActive = false;
+            Info = new GuiAction(Settings, this, Scene_Layer, Info_Frame);
+            Info.General_Frame.Pos = new Vector3(640, 340, 0);
+            Info.MoveX_Start = -1200;
+            Info.MoveX_Finish = 0;
+            Info.MoveX_Timer.Set_Limit(TimeSpan.FromSeconds(0.75));
+            Set_ShownCandidates(CandidateGroup);
+
+            Image help_ls = new Image(Load_Texture2D("Game/Menus/MakeMatch/Help_MakeMatch_LS"));
+            help_ls.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            Help_Frame.Add_Image(help_ls);
+            Help = new GuiAction(Settings, this, Scene_Layer, Help_Frame);
+            Help.General_Frame.Pos = new Vector3(640, 660, 0);
+
+            foreach (GuiAction panel in new GuiAction[] { Header, Name, Help, Info })
+            {
+                panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+                panel.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
+            // The panel slides in rather than pops: its pop-in starts done, so Run leaves it
+            // shown and Controller_Input takes picks.
+            Info.PopIn_Timer.Set_Time(Info.PopIn_Timer.Get_Limit());
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.75));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+        }
+
         public override void Update()
         {
             base.Update();
@@ -356,7 +448,7 @@ namespace ThePerfectMatch.Menus
         /// <summary>
         /// Records the pick on the current matchmaker and moves it from undecided to decided. It
         /// adds the candidate to the chosen list, greys it out so no one picks it again, saves,
-        /// and returns to Pause.
+        /// and starts the exit, which goes on to the next Yes voter or to the results.
         /// </summary>
         public void Make_Match(Participant candidate)
         {

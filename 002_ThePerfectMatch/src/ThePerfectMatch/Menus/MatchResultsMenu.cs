@@ -42,6 +42,58 @@ namespace ThePerfectMatch.Menus
         {
         }
 
+        /// <summary>
+        /// The header waits above the screen and the name and figure are popped out; the
+        /// contestant waits off screen left and the chosen candidate off screen right, both hidden
+        /// until they move in.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            Header_Text = Create_Text("Match Results");
+            Header_Text.Body.Pos = new Vector3(-123.5f, -16, 0);
+            Header = new GuiAction(Settings, this, Scene_Layer, Header_Text.Body);
+            Header.General_Frame.Pos = new Vector3(640, 80, 0);
+            Header.MoveY_Start = -200;
+            Header.MoveY_Finish = 0;
+            Header.MoveY_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            string name = MainGameScene.Game_Show.Current_MatchMaker.Name;
+            MatchMakerName_Text = Create_Text(name);
+            MatchMakerName_Text.Body.Pos = new Vector3(-9.5f * name.Length, -16, 0);
+            MatchMakerName = new GuiAction(Settings, this, Scene_Layer, MatchMakerName_Text.Body);
+            MatchMakerName.General_Frame.Pos = new Vector3(640, 140, 0);
+
+            Compatibility_Text = Create_Text("0%");
+            Compatibility_Text.Body.Pos = new Vector3(-28.5f, -16, 0);
+            Compatibility = new GuiAction(Settings, this, Scene_Layer, Compatibility_Text.Body);
+            Compatibility.General_Frame.Pos = new Vector3(640, 400, 0);
+
+            foreach (GuiAction panel in new GuiAction[] { MatchMakerName, Compatibility })
+            {
+                panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+                panel.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
+
+            Contestant = MainGameScene.Game_Show.Contestant;
+            Candidate = MainGameScene.Game_Show.Current_MatchMaker.ChosenMatch;
+            foreach (Participant participant in new Participant[] { Contestant, Candidate })
+            {
+                participant.Parts.Add_to_Layer(Scene_Layer);
+                participant.Parts.General_Frame.Pos = new Vector3(640, 420, 0);
+                participant.Body.IsActive = false;
+            }
+            Contestant.Parts.MoveX_Start = -1000;
+            Contestant.Parts.MoveX_Finish = -300;
+            Candidate.Parts.MoveX_Start = 1000;
+            Candidate.Parts.MoveX_Finish = 300;
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+        }
+
         public override void Update()
         {
             base.Update();
@@ -150,10 +202,10 @@ namespace ThePerfectMatch.Menus
             {
                 Host_Cue.Set_Random_SpokeLast();
 
-                // Picks the results line from compatibility: 0.0 gives line 1, 0.55 gives (int)6.5
-                // = 6, 1.0 gives 11.
+                // Picks the results line from compatibility: 0.0 gives line 1, 0.55 gives (int)5.95
+                // = 5, 1.0 gives 10, the last of HostScript.LineCount's 10.
                 Host_Cue.Say_Next_Specific(this, Settings.VoiceLevel,
-                    HostScript.Line.MatchResults, (int)((Candidate.Compatibility * 10) + 1));
+                    HostScript.Line.MatchResults, (int)((Candidate.Compatibility * 9) + 1));
 
                 // Truncates rather than rounds: 0.876 shows as 87%.
                 Compatibility_Text.Set_Text(((int)(Candidate.Compatibility * 100)).ToString() + "%");

@@ -36,6 +36,37 @@ namespace ThePerfectMatch.Menus
         {
         }
 
+        /// <summary>
+        /// The header and the name of the match maker about to make a match pop in at the middle.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            string name = MainGameScene.Game_Show.Current_MatchMaker.Name;
+
+            Header_Text = Create_Text("Match Up");
+            Header_Text.Body.Pos = new Vector3(-76, -16, 0);
+            Header = new GuiAction(Settings, this, Scene_Layer, Header_Text.Body);
+            Header.General_Frame.Pos = new Vector3(640, 260, 0);
+
+            Name_Text = Create_Text(name);
+            Name_Text.Body.Pos = new Vector3(-9.5f * name.Length, -16, 0);
+            Info_Frame.Add_Frame(Name_Text.Body);
+            Info = new GuiAction(Settings, this, Scene_Layer, Info_Frame);
+            Info.General_Frame.Pos = new Vector3(640, 360, 0);
+
+            foreach (GuiAction panel in new GuiAction[] { Header, Info })
+            {
+                panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+                panel.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.75));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+        }
+
         public override void Update()
         {
             base.Update();

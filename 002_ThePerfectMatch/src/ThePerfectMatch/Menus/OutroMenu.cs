@@ -4,6 +4,7 @@ using GameFrame.Nodes;
 using ThePerfectMatch.Objects;
 using ThePerfectMatch.Scenes;
 using System;
+using Microsoft.Xna.Framework;
 
 namespace ThePerfectMatch.Menus;
 
@@ -23,6 +24,49 @@ internal class OutroMenu : Menu
     public OutroMenu(SceneManager scene_manager, string name) : base(scene_manager, name)
     {
        
+    }
+
+    /// <summary>
+    /// The hosts wait off screen at each side; the big logo waits hidden above the screen until
+    /// the exit brings it down.
+    /// </summary>
+    public override void Load()
+    {
+        base.Load();
+
+        Male_Host = new MaleHost(Settings, this);
+        Female_Host = new FemaleHost(Settings, this);
+        foreach (Host host in new Host[] { Male_Host, Female_Host })
+        {
+            host.Parts.Add_to_Layer(Scene_Layer);
+            host.Parts.General_Frame.Pos = new Vector3(640, 420, 0);
+            host.Set_MoveIn();
+        }
+
+        Logo_BG = Create_Gui(null, "Game/Menus/Logo/Logo_BG", 0, 0);
+        Logo_The = Create_Gui(null, "Game/Menus/Logo/Logo_The", -150, -60);
+        Logo_Perfect = Create_Gui(null, "Game/Menus/Logo/Logo_Perfect", 0, 0);
+        Logo_Match = Create_Gui(null, "Game/Menus/Logo/Logo_Match", 100, 70);
+        Logo_Frame = new Frame();
+        foreach (GuiAction part in new GuiAction[] { Logo_BG, Logo_The, Logo_Perfect, Logo_Match })
+        {
+            Logo_Frame.Add_Frame(part.General_Frame);
+        }
+        Logo = new GuiAction(Settings, this, Scene_Layer, Logo_Frame);
+        Logo.Img.IsActive = false;
+        Logo.General_Frame.Pos = new Vector3(640, 260, 0);
+        Logo.MoveY_Start = -685;
+        Logo.MoveY_Finish = 50;
+        Logo.MoveY_Timer.Set_Limit(TimeSpan.FromSeconds(1));
+
+        Help = new Image(Load_Texture2D("Game/Menus/Help_Skip"));
+        Help.Pos = new Vector3(640, 670, 0);
+        Help.Pos_Cntr = new Vector3(.5f, .5f, 0);
+        Scene_Layer.Add_Image(Help);
+
+        Scene_Timer = new Timer(Time_Manager);
+        Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+        Scene_Timer.OnLimitReach = LimitAction.Hold;
     }
 
     public override void Update()

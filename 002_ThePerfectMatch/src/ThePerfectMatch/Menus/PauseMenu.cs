@@ -66,6 +66,65 @@ namespace ThePerfectMatch.Menus
         {
         }
 
+        /// <summary>
+        /// The round at the top, the hosts at each side, the five entries in a column in the
+        /// middle with the current entry's description below them, and the help at the bottom.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            Round_Text = Create_Text("Round " + MainGameScene.Game_Show.Get_CurrentRound() + " of " + MainGameScene.Game_Show.Get_TotalRounds());
+            Round_Text.Body.Pos = new Vector3(-114, -16, 0);
+            Round = new GuiAction(Settings, this, Scene_Layer, Round_Text.Body);
+            Round.General_Frame.Pos = new Vector3(640, 50, 0);
+            Round.MoveY_Start = -200;
+            Round.MoveY_Finish = 0;
+            Round.MoveY_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+
+            Male_Host = new MaleHost(Settings, this);
+            Female_Host = new FemaleHost(Settings, this);
+            foreach (Host host in new Host[] { Male_Host, Female_Host })
+            {
+                host.Parts.Add_to_Layer(Scene_Layer);
+                host.Parts.General_Frame.Pos = new Vector3(640, 420, 0);
+                host.Set_MoveIn();
+            }
+
+            Options_Selection = Create_Selection("Options", "Game/Menus/Pause/Desc_Options", out Options, out Options_Text, out Options_Description);
+            Tutorial_Selection = Create_Selection("Tutorial", "Game/Menus/Pause/Desc_Tutorial", out Tutorial, out Tutorial_Text, out Tutorial_Description);
+            Ratings_Selection = Create_Selection("Ratings", "Game/Menus/Pause/Desc_Ratings", out Ratings, out Ratings_Text, out Ratings_Description);
+            QuitGame_Selection = Create_Selection("Quit", "Game/Menus/Pause/Desc_Quit", out QuitGame, out QuitGame_Text, out QuitGame_Description);
+            BuyGame_Selection = Create_Selection("Buy", "Game/Menus/Pause/Desc_Buy", out BuyGame, out BuyGame_Text, out BuyGame_Description);
+            GameBought_ThankYou = Load_Texture2D("Game/Menus/Pause/Desc_Bought");
+
+            Main_Selections = new Selectables(this, new Selection[] { Options_Selection, Tutorial_Selection, Ratings_Selection, QuitGame_Selection, BuyGame_Selection });
+            Main_Selector = new Selector(Settings, this, Scene_Layer, Main_Selections);
+            // A column: up and down step through the entries.
+            Main_Selector.Set_X_Path(new GuidedPoint[] { new GuidedPoint(0, 0, 0, 0), new GuidedPoint(0, 100, 0, 0) });
+            Main_Selector.Set_Y_Path(new GuidedPoint[] { new GuidedPoint(-150, 0, 0, 0), new GuidedPoint(150, 100, 0, 0) });
+            Main_Selector.Body.General_Frame.Pos = new Vector3(640, 290, 0);
+
+            // The descriptions pop in on their own panel, below the selector.
+            Main_Selector.Body_Frame.Remove_Frame(Main_Selector.Attachments_Frame);
+            Description_Frame.Add_Frame(Main_Selector.Attachments_Frame);
+            Descriptions = new GuiAction(Settings, this, Scene_Layer, Description_Frame);
+            Descriptions.General_Frame.Pos = new Vector3(640, 540, 0);
+
+            Help = Create_Gui(Scene_Layer, "Game/Menus/Pause/Help_Pause", 640, 670);
+            foreach (GuiAction panel in new GuiAction[] { Main_Selector.Body, Descriptions, Help })
+            {
+                panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+            // Back at zero after each line's pause, when the next host speaks.
+            Voice_Timer = new Timer(Time_Manager);
+            Voice_Timer.OnLimitReach = LimitAction.No_Action;
+        }
+
         public override void Update()
         {
             base.Update();

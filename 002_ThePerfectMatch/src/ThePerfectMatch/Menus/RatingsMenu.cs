@@ -1,6 +1,7 @@
 using GameFrame;
 using GameFrame.Nodes.Elements;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using System;
 using ThePerfectMatch.Objects;
 using ThePerfectMatch.Scenes;
@@ -46,11 +47,12 @@ internal class RatingsMenu : Menu
 
         Storage_Manager.Set_Container("Ratings");
         int column = 0;
-        foreach (Player player in Player_Manager.Players)
+        // Every signed-in profile, also those whose players left when the show ended.
+        foreach (SignedInGamer gamer in Gamer.SignedInGamers)
         {
-            if (player.Profile != null && Storage_Manager.File_Exists(player.Profile.Gamertag))
+            if (Storage_Manager.File_Exists(gamer.Gamertag))
             {
-                RatingsData ratings = (RatingsData)Storage_Manager.Load(typeof(RatingsData), player.Profile.Gamertag);
+                RatingsData ratings = (RatingsData)Storage_Manager.Load(typeof(RatingsData), gamer.Gamertag);
                 string[] values = { ratings.GamerTag, "$" + ratings.Winnings, ((int)(ratings.MatchSuccess * 100)) + "%", ratings.MatchesMade.ToString(), ratings.PerfectMatches.ToString() };
                 for (int row = 0; row < values.Length; row++)
                 {

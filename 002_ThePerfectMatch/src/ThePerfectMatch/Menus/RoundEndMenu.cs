@@ -70,6 +70,99 @@ namespace ThePerfectMatch.Menus
 		)
 		{ }
 
+		/// <summary>
+		/// Round and end pop in at the top, the help at the bottom; the info panel waits off screen
+		/// to the left with the vote (one unknown icon per match maker, with its pad and name) or,
+		/// on the last round, the show-over text. On the last round nobody votes: every match
+		/// maker counts as a Yes voter, as a vote would make them.
+		/// </summary>
+		public override void Load()
+		{
+			base.Load();
+
+			GameShow game_show = MainGameScene.Game_Show;
+			LastRound = game_show.Get_CurrentRound() == game_show.Get_TotalRounds();
+			if( LastRound )
+			{
+				foreach( MatchMaker match_maker in game_show.Active_MatchMakers )
+				{
+					match_maker.MakeMatch = MatchMaker.MakeMatchState.Yes;
+					game_show.UnDecided_MatchMakers.Add( match_maker );
+				}
+			}
+
+			Round_Text = Create_Text( "Round " + game_show.Get_CurrentRound() );
+			Round_Text.Body.Pos = new Vector3( -66.0f, -16.0f, 0.0f );
+			Round = new GuiAction( Settings, this, Scene_Layer, Round_Text.Body );
+			Round.General_Frame.Pos = new Vector3( 640.0f, 120.0f, 0.0f );
+
+			End_Text = Create_Text( "End" );
+			End_Text.Body.Pos = new Vector3( -28.0f, -16.0f, 0.0f );
+			End = new GuiAction( Settings, this, Scene_Layer, End_Text.Body );
+			End.General_Frame.Pos = new Vector3( 640.0f, 170.0f, 0.0f );
+
+			Help = Create_Gui( Scene_Layer, "Game/Menus/Help_RoundEnd", 640.0f, 660.0f );
+
+			// One column per match maker, in Active_MatchMakers order as Controller_Input expects.
+			MakeMatch_Text = Create_Text( "Make a match now?" );
+			MakeMatch_Text.Body.Pos = new Vector3( -161.0f, -160.0f, 0.0f );
+			MakeMatch_Frame.Add_Frame( MakeMatch_Text.Body );
+			MakeMatchData = new GuiAction[ game_show.Active_MatchMakers.Count ];
+			MakeMatchData_Text = new Text[ MakeMatchData.Length ];
+			for( int num = 0; num < MakeMatchData.Length; num++ )
+			{
+				MatchMaker match_maker = game_show.Active_MatchMakers[ num ];
+				float x = 250.0f * num - 125.0f * ( MakeMatchData.Length - 1 );
+
+				Controller_Indicator[ num ] = new Image( Load_Texture2D( 
+					"Game/Menus/GameSetup/Con_" + ( (int)match_maker.Player_Info.Controller.Index + 1 ) ) );
+				Controller_Indicator[ num ].Pos_Cntr = Controller_Indicator[ num ].Scl_Cntr = new Vector3( 0.5f, 0.5f, 0.0f );
+				Controller_Indicator[ num ].Pos = new Vector3( x, -70.0f, 0.0f );
+				Controller_Indicator[ num ].Scl = new Vector3( 0.5f, 0.5f, 1.0f );
+				MakeMatch_Frame.Add_Image( Controller_Indicator[ num ] );
+
+				MakeMatchData[ num ] = Create_Gui( null, "Game/Menus/Answer_Unknown", x, 30.0f );
+				MakeMatchData[ num ].Bounce_Timer.Set_Limit( TimeSpan.FromSeconds( 0.5 ) );
+				MakeMatch_Frame.Add_Frame( MakeMatchData[ num ].General_Frame );
+
+				MakeMatchData_Text[ num ] = Create_Text( match_maker.Name );
+				MakeMatchData_Text[ num ].Body.Pos = new Vector3( x - 9.5f * match_maker.Name.Length, 110.0f, 0.0f );
+				MakeMatch_Frame.Add_Frame( MakeMatchData_Text[ num ].Body );
+			}
+
+			Shows_Over = Create_Text( "The show is over!/Time to make a match" );
+			Shows_Over.Body.Pos = new Vector3( -190.0f, -40.0f, 0.0f );
+
+			// Enter shows one of the two.
+			MakeMatch_Frame.IsActive = false;
+			Shows_Over.Body.IsActive = false;
+			Info_Frame.Add_Frame( MakeMatch_Frame );
+			Info_Frame.Add_Frame( Shows_Over.Body );
+			Info = new GuiAction( Settings, this, Scene_Layer, Info_Frame );
+			Info.General_Frame.Pos = new Vector3( 640.0f, 400.0f, 0.0f );
+			Info.MoveX_Start = -1000.0f;
+			Info.MoveX_Finish = 0.0f;
+			Info.MoveX_Timer.Set_Limit( TimeSpan.FromSeconds( 0.75 ) );
+
+			foreach( GuiAction panel in new GuiAction[] { Round, End, Help, Info } )
+			{
+				panel.PopIn_Timer.Set_Limit( TimeSpan.FromSeconds( 0.5 ) );
+				panel.PopOut_Timer.Set_Limit( TimeSpan.FromSeconds( 0.5 ) );
+			}
+
+			// Each pad waits this long after its vote, then goes back to zero.
+			for( int num = 0; num < Controller_Delay.Length; num++ )
+			{
+				Controller_Delay[ num ] = new Timer( Time_Manager );
+				Controller_Delay[ num ].Set_Limit( TimeSpan.FromSeconds( 0.5 ) );
+				Controller_Delay[ num ].OnLimitReach = LimitAction.No_Action;
+			}
+
+			Scene_Timer = new Timer( Time_Manager );
+			Scene_Timer.Set_Limit( TimeSpan.FromSeconds( 1.75 ) );
+			Scene_Timer.OnLimitReach = LimitAction.Hold;
+		}
+
 		public override void Update() { base.Update(); }
 
 		//-----------------------------------------------------------------------
@@ -349,6 +442,11 @@ namespace ThePerfectMatch.Menus
 				!Exited 
 			)
 			{
+				// The first Yes voter without a match makes the first match, as MakeMatchMenu.Exit
+				// picks the next (none when nobody voted Yes).
+				MainGameScene.Game_Show.Current_MatchMaker = MainGameScene.Game_Show.Active_MatchMakers.Find( 
+					match_maker => match_maker.MakeMatch == MatchMaker.MakeMatchState.Yes && !match_maker.MatchMade );
+
 				//If last round is active, start makematch
 				if( LastRound )
 				{

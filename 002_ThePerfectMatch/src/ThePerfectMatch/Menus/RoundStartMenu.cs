@@ -54,6 +54,81 @@ namespace ThePerfectMatch.Menus
 		)
 		{ }
 
+		/// <summary>
+		/// A round start screen is made once per round, so the round's turns and votes are
+		/// cleared here and the first match maker takes the pad (with one match maker play goes
+		/// straight to candidate select). The round title and start pop in at the top; the info
+		/// panel below shows the pot, then the points, and waits off screen to the left.
+		/// </summary>
+		public override void Load()
+		{
+			base.Load();
+
+			GameShow game_show = MainGameScene.Game_Show;
+			foreach( MatchMaker match_maker in game_show.Active_MatchMakers )
+			{
+				match_maker.TakenTurn = false;
+				match_maker.MakeMatch = MatchMaker.MakeMatchState.NotSure;
+			}
+			game_show.UnDecided_MatchMakers.Clear();
+			game_show.Current_MatchMaker = game_show.Active_MatchMakers[ 0 ];
+			MainGameScene.Player_in_Control = game_show.Current_MatchMaker.Player_Info;
+
+			Round_Text = Create_Text( "Round " + game_show.Get_CurrentRound() );
+			Round_Text.Body.Pos = new Vector3( -66.0f, -16.0f, 0.0f );
+			Round = new GuiAction( Settings, this, Scene_Layer, Round_Text.Body );
+			Round.General_Frame.Pos = new Vector3( 640.0f, 120.0f, 0.0f );
+
+			Start_Text = Create_Text( "Start" );
+			Start_Text.Body.Pos = new Vector3( -47.0f, -16.0f, 0.0f );
+			Start = new GuiAction( Settings, this, Scene_Layer, Start_Text.Body );
+			Start.General_Frame.Pos = new Vector3( 640.0f, 170.0f, 0.0f );
+
+			// The pot and points show the last round's values until the Run updates them.
+			MatchPot_Text = Create_Text( "Match Pot" );
+			MatchPot_Text.Body.Pos = new Vector3( -85.0f, -50.0f, 0.0f );
+			MatchPotData_Text = Create_Text( "$" + game_show.Get_MatchPot() );
+			MatchPotData_Text.Body.Pos = new Vector3( -40.0f, 0.0f, 0.0f );
+			MatchPot_Frame.Add_Frame( MatchPot_Text.Body );
+			MatchPot_Frame.Add_Frame( MatchPotData_Text.Body );
+
+			MatchPoints_Text = Create_Text( "Match Points" );
+			MatchPoints_Text.Body.Pos = new Vector3( -114.0f, -60.0f, 0.0f );
+			MatchPoints_Frame.Add_Frame( MatchPoints_Text.Body );
+			MatchPointsData_Text = new Text[ game_show.Active_MatchMakers.Count ];
+			for( int num = 0; num < MatchPointsData_Text.Length; num++ )
+			{
+				MatchPointsData_Text[ num ] = Create_Text
+				( 
+					game_show.Active_MatchMakers[ num ].Name + 
+					" : " + 
+					game_show.Active_MatchMakers[ num ].MatchPoints 
+				);
+				MatchPointsData_Text[ num ].Body.Pos = new Vector3( -114.0f, -10.0f + 40.0f * num, 0.0f );
+				MatchPoints_Frame.Add_Frame( MatchPointsData_Text[ num ].Body );
+			}
+
+			MatchPot_Frame.IsActive = false;
+			MatchPoints_Frame.IsActive = false;
+			Info_Frame.Add_Frame( MatchPot_Frame );
+			Info_Frame.Add_Frame( MatchPoints_Frame );
+			Info = new GuiAction( Settings, this, Scene_Layer, Info_Frame );
+			Info.General_Frame.Pos = new Vector3( 640.0f, 380.0f, 0.0f );
+			Info.MoveX_Start = -1000.0f;
+			Info.MoveX_Finish = 0.0f;
+			Info.MoveX_Timer.Set_Limit( TimeSpan.FromSeconds( 0.75 ) );
+
+			foreach( GuiAction panel in new GuiAction[] { Round, Start, Info } )
+			{
+				panel.PopIn_Timer.Set_Limit( TimeSpan.FromSeconds( 0.5 ) );
+				panel.PopOut_Timer.Set_Limit( TimeSpan.FromSeconds( 0.5 ) );
+			}
+
+			Scene_Timer = new Timer( Time_Manager );
+			Scene_Timer.Set_Limit( TimeSpan.FromSeconds( 1.75 ) );
+			Scene_Timer.OnLimitReach = LimitAction.Hold;
+		}
+
 		public override void Update() { base.Update(); }
 
 		//-----------------------------------------------------------------------

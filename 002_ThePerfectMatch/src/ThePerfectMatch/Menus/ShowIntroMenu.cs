@@ -29,6 +29,32 @@ namespace ThePerfectMatch.Menus
         #endregion
 
         #region Methods
+        /// <summary>
+        /// The hosts wait off screen on each side; the skip help sits at the bottom.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            Male_Host = new GuiNs.MaleHost(Settings, this);
+            Female_Host = new GuiNs.FemaleHost(Settings, this);
+            foreach (GuiNs.Host host in new GuiNs.Host[] { Male_Host, Female_Host })
+            {
+                host.Parts.Add_to_Layer(Scene_Layer);
+                host.Parts.General_Frame.Pos = new Vector3(640, 420, 0);
+                host.Set_MoveIn();
+            }
+
+            Help = new ElementNs.Image(Load_Texture2D("Game/Menus/Help_Skip"));
+            Help.Pos = new Vector3(640, 670, 0);
+            Help.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            Scene_Layer.Add_Image(Help);
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(2.5));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+        }
+
         public override void Update()               // Update
         {
             base.Update();

@@ -35,6 +35,50 @@ namespace ThePerfectMatch.Menus
         #endregion
 
         #region Methods
+        /// <summary>
+        /// The hosts stand at ±300, where the show intro left them; the big logo waits hidden
+        /// above the screen until the exit brings it in.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            Male_Host = new GuiNs.MaleHost(Settings, this);
+            Female_Host = new GuiNs.FemaleHost(Settings, this);
+            foreach (GuiNs.Host host in new GuiNs.Host[] { Male_Host, Female_Host })
+            {
+                host.Parts.Add_to_Layer(Scene_Layer);
+                host.Parts.General_Frame.Pos = new Vector3(640, 420, 0);
+            }
+            Male_Host.Parts.Move_Frame.Pos.X = -300;
+            Female_Host.Parts.Move_Frame.Pos.X = 300;
+
+            Logo_BG = Create_Gui(null, "Game/Menus/Logo/Logo_BG", 0, 0);
+            Logo_The = Create_Gui(null, "Game/Menus/Logo/Logo_The", -150, -60);
+            Logo_Perfect = Create_Gui(null, "Game/Menus/Logo/Logo_Perfect", 0, 0);
+            Logo_Match = Create_Gui(null, "Game/Menus/Logo/Logo_Match", 100, 70);
+            Logo_Frame = new GameNs.Frame();
+            foreach (GuiNs.GuiAction part in new GuiNs.GuiAction[] { Logo_BG, Logo_The, Logo_Perfect, Logo_Match })
+            {
+                Logo_Frame.Add_Frame(part.General_Frame);
+            }
+            Logo_Frame.IsActive = false;
+            Logo = new GuiNs.GuiAction(Settings, this, Scene_Layer, Logo_Frame);
+            Logo.General_Frame.Pos = new Vector3(640, 260, 0);
+            Logo.MoveY_Start = -685;
+            Logo.MoveY_Finish = 50;
+            Logo.MoveY_Timer.Set_Limit(TimeSpan.FromSeconds(1));
+
+            Help = new ElementNs.Image(Load_Texture2D("Game/Menus/Help_Skip"));
+            Help.Pos = new Vector3(640, 670, 0);
+            Help.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            Scene_Layer.Add_Image(Help);
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+        }
+
         public override void Update()               // Update
         {
             base.Update();

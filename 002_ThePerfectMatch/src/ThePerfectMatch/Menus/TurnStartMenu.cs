@@ -1,6 +1,7 @@
 using GameFrame;
 using GameFrame.Nodes.Elements;
 using GameFrame.Nodes;
+using Microsoft.Xna.Framework;
 using System;
 using ThePerfectMatch.Objects;
 using ThePerfectMatch.Scenes;
@@ -18,6 +19,41 @@ internal class TurnStartMenu : Menu
     public TurnStartMenu(SceneManager scene_manager, string name) : base(scene_manager, name)
     {
        
+    }
+
+    /// <summary>
+    /// The turn goes to the first active match maker yet to take one this round, who gets the
+    /// pad; the header and that match maker's name pop in at the middle.
+    /// </summary>
+    public override void Load()
+    {
+        base.Load();
+
+        GameShow game_show = MainGameScene.Game_Show;
+        game_show.Current_MatchMaker = game_show.Active_MatchMakers.Find(match_maker => !match_maker.TakenTurn);
+        MainGameScene.Player_in_Control = game_show.Current_MatchMaker.Player_Info;
+        Controller_in_Use = MainGameScene.Player_in_Control.Controller;
+
+        Header_Text = Create_Text("Next Turn");
+        Header_Text.Body.Pos = new Vector3(-85, -16, 0);
+        Header = new GuiAction(Settings, this, Scene_Layer, Header_Text.Body);
+        Header.General_Frame.Pos = new Vector3(640, 260, 0);
+
+        Name_Text = Create_Text(game_show.Current_MatchMaker.Name);
+        Name_Text.Body.Pos = new Vector3(-9.5f * game_show.Current_MatchMaker.Name.Length, -16, 0);
+        Info_Frame.Add_Frame(Name_Text.Body);
+        Info = new GuiAction(Settings, this, Scene_Layer, Info_Frame);
+        Info.General_Frame.Pos = new Vector3(640, 360, 0);
+
+        foreach (GuiAction panel in new GuiAction[] { Header, Info })
+        {
+            panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            panel.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+        }
+
+        Scene_Timer = new Timer(Time_Manager);
+        Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.75));
+        Scene_Timer.OnLimitReach = LimitAction.Hold;
     }
 
     public override void Update()

@@ -43,6 +43,51 @@ namespace ThePerfectMatch.Menus
         {
         }
 
+        /// <summary>
+        /// The winners are decided as the screen is made: the best result wins and ties share, one
+        /// name a line under a gold star. Each winner after the first holds the info 0.5 s longer.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            MainGameScene.Game_Show.Determine_Winners();
+            MultipleWinners = MainGameScene.Game_Show.Winners.Count > 1;
+            WaitTime = 0.5f * (MainGameScene.Game_Show.Winners.Count - 1);
+
+            Header_Text = Create_Text(MultipleWinners ? "The Winners Are" : "The Winner Is");
+            Header_Text.Body.Pos = new Vector3(MultipleWinners ? -142.5f : -123.5f, -16, 0);
+            Header = new GuiAction(Settings, this, Scene_Layer, Header_Text.Body);
+            Header.General_Frame.Pos = new Vector3(640, 160, 0);
+
+            Image star = new Image(Load_Texture2D("Game/Menus/Gold_Star"));
+            star.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            star.Pos.Y = -90;
+            Info_Frame.Add_Image(star);
+
+            Name_Text = new Text[MainGameScene.Game_Show.Winners.Count];
+            for (int num = 0; num < Name_Text.Length; num++)
+            {
+                string name = MainGameScene.Game_Show.Winners[num];
+                Name_Text[num] = Create_Text(name);
+                Name_Text[num].Body.Pos = new Vector3(-9.5f * name.Length, 50 * num, 0);
+                Name_Frame.Add_Frame(Name_Text[num].Body);
+            }
+            Info_Frame.Add_Frame(Name_Frame);
+            Info = new GuiAction(Settings, this, Scene_Layer, Info_Frame);
+            Info.General_Frame.Pos = new Vector3(640, 380, 0);
+
+            foreach (GuiAction panel in new GuiAction[] { Header, Info })
+            {
+                panel.PopIn_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+                panel.PopOut_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            }
+
+            Scene_Timer = new Timer(Time_Manager);
+            Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.75));
+            Scene_Timer.OnLimitReach = LimitAction.Hold;
+        }
+
         public override void Update()
         {
             base.Update();

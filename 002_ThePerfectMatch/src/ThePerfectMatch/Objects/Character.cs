@@ -79,7 +79,9 @@ namespace ThePerfectMatch.Objects
         public MaleHost(OptionsData settings, Scene scene)
             : base(settings, scene)
         {
-            Body.Add_Image(new Image(scene.Load_Texture2D("Game/Characters/Male_Host")));
+            Image body = new Image(scene.Load_Texture2D("Game/Characters/Male_Host"));
+            body.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            Body.Add_Image(body);
         }
 
         public override void Set_MoveInAcross()
@@ -114,7 +116,9 @@ namespace ThePerfectMatch.Objects
         public FemaleHost(OptionsData settings, Scene scene)
             : base(settings, scene)
         {
-            Body.Add_Image(new Image(scene.Load_Texture2D("Game/Characters/Female_Host")));
+            Image body = new Image(scene.Load_Texture2D("Game/Characters/Female_Host"));
+            body.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            Body.Add_Image(body);
         }
 
         public override void Set_MoveInAcross()
