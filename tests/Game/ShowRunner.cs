@@ -104,7 +104,7 @@ class ShowRunner : IDisposable
             }
             Step();
         }
-        throw new TimeoutException("Not reached in " + max_frames + " frames: " + what);
+        throw new TimeoutException("Not reached in " + max_frames + " frames: " + what + " (mode " + Game_Scene?.Current_GameMode + ", " + Game_Scene?.Transition_Status + ")");
     }
 
     public void Until_Mode(GameScene.GameModes mode, int max_frames = 1500)
