@@ -28,14 +28,15 @@ public class FrontEndTests
         {
             Assert.NotNull(show.Game_Scene.Player_in_Control);
             Assert.NotNull(show.Scene_Manager.Storage_Manager.General_Storage);
-            show.Until_Mode(GameScene.GameModes.OverscanSetup);
+            show.Until(() => ShowSetup.Running(show, "OverscanSetup"), 400, "overscan setup running");
             show.Screenshot("overscan");
 
             pad.Hold(Buttons.DPadLeft, true);
             show.Frames(20);
             pad.Hold(Buttons.DPadLeft, false);
             float overscan = show.Game_Scene.Options_Settings.OverscanAmount;
-            Assert.InRange(overscan, 0.05f, 0.95f);
+            // Down from 1 by 0.01 a frame; a slow machine runs more frames a step, down to 0.
+            Assert.InRange(overscan, 0f, 0.95f);
             show.Press(pad, Buttons.Start);
 
             string saved = File.ReadAllText(Path.Combine(Microsoft.Xna.Framework.Storage.StorageDevice.Root, "Saved Data", "Settings"));

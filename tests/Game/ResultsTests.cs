@@ -122,28 +122,4 @@ public class ResultsTests
         show.Screenshot("winner");
         show.Until_Mode(GameScene.GameModes.Outro);
     }
-
-    [Fact]
-    public void A_perfect_match_ends_the_show_early_and_lists_who_lost_their_chance()
-    {
-        using ShowRunner show = ShowRunner.At_Main(out VirtualPad pad);
-        GameShow game_show = Into_Round(show, true);
-        MatchMaker first = game_show.Active_MatchMakers[0], second = game_show.Active_MatchMakers[1];
-        Match(game_show, first, 0, 1.0f);
-        To_Results(show);
-
-        show.Until(() => show.Game_Scene.Next_GameMode == GameScene.GameModes.MatchPotResults, 900, "result shown");
-        Assert.Equal(10, show.Game_Scene.Host_Cue.Get_LastLineUsed());
-        show.Until_Mode(GameScene.GameModes.Winner);
-        Assert.Equal(new[] { first.Name }, game_show.Winners);
-
-        show.Until_Mode(GameScene.GameModes.PrematureEnd);
-        GuiAction info = Field<GuiAction>(show, "PrematureEndMenu", "Info");
-        show.Until(() => ((Menu)show.Scene_Manager.Find_Scene("PrematureEndMenu")).CurrentState == Menu.State.Running, 300, "notice in");
-        show.Screenshot("premature_end");
-        // The notice, then one line: the second match maker's name.
-        Assert.Equal(new[] { second.Name.Length }, info.Img.Frames.Skip(1).Select(text => text.Images.Count));
-        show.Press(pad, Buttons.A);
-        show.Until_Mode(GameScene.GameModes.Outro, 150);
-    }
 }

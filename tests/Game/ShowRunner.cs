@@ -25,6 +25,8 @@ class ShowRunner : IDisposable
     public ShowRunner(string storage_root = null)
     {
         StorageDevice.Root = storage_root ?? Directory.CreateTempSubdirectory().FullName;
+        // As on a console just switched on: no profile is signed in before the game asks.
+        Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers.Clear();
         Shell = new GameShell.GameShell();
         Scene_Manager = (SceneManager)typeof(GameShell.GameShell).GetField("Scene_Manager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Shell);
         Platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Shell);
@@ -55,7 +57,10 @@ class ShowRunner : IDisposable
         show.Until(() => show.Game_Scene.Current_GameMode != GameScene.GameModes.Splash, 300, "left splash");
         if (show.Game_Scene.Current_GameMode == GameScene.GameModes.OverscanSetup)
         {
-            show.Until_Mode(GameScene.GameModes.OverscanSetup);
+            // Splash cuts to overscan setup without a fade, so its input only starts a few
+            // frames after the mode does.
+            show.Until(() => ShowSetup.Running(show, "OverscanSetup"), 300, "overscan setup running");
+            show.Frames(5);
             show.Press(pad, Buttons.Start);
         }
         show.Until_Mode(GameScene.GameModes.Main);
@@ -104,7 +109,8 @@ class ShowRunner : IDisposable
             }
             Step();
         }
-        throw new TimeoutException("Not reached in " + max_frames + " frames: " + what + " (mode " + Game_Scene?.Current_GameMode + ", " + Game_Scene?.Transition_Status + ")");
+        string menus = string.Concat(Scene_Manager.Scenes.OfType<Menu>().Select(menu => " " + menu.ID + ": " + menu.CurrentState + ", pad " + menu.Controller_in_Use?.Index));
+        throw new TimeoutException("Not reached in " + max_frames + " frames: " + what + " (mode " + Game_Scene?.Current_GameMode + ", " + Game_Scene?.Transition_Status + ")" + menus);
     }
 
     public void Until_Mode(GameScene.GameModes mode, int max_frames = 1500)
