@@ -140,19 +140,7 @@ namespace ThePerfectMatch.Menus
             }
 
             // Show_Answer picks one image and slides the panel across, off screen on both sides.
-            Answered_Yes = new Image(Load_Texture2D("Game/Menus/Answer_Yes"));
-            Answered_No = new Image(Load_Texture2D("Game/Menus/Answer_No"));
-            Answered_Unknown = new Image(Load_Texture2D("Game/Menus/Answer_Unknown"));
-            foreach (Image answer in new Image[] { Answered_Yes, Answered_No, Answered_Unknown })
-            {
-                answer.Pos_Cntr = new Vector3(.5f, .5f, 0);
-                answer.IsActive = false;
-                Answer_Frame.Add_Image(answer);
-            }
-            Answer = new GuiAction(Settings, this, Scene_Layer, Answer_Frame);
-            Answer.General_Frame.Pos = new Vector3(640, 330, 5);
-            Answer.MoveX_Start = -1000;
-            Answer.MoveX_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+            Answer = Create_Answer(Answer_Frame, out Answered_Yes, out Answered_No, out Answered_Unknown);
 
             Scene_Timer = new Timer(Time_Manager);
             Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1.5));

@@ -120,6 +120,28 @@ internal class Menu : Scene
     }
 
     /// <summary>
+    /// The yes, no and unknown answer images of a question screen, hidden and centred in the
+    /// frame, in a panel that slides in across the screen from the left.
+    /// </summary>
+    public GuiAction Create_Answer(Frame frame, out Image yes, out Image no, out Image unknown)
+    {
+        yes = new Image(Load_Texture2D("Game/Menus/Answer_Yes"));
+        no = new Image(Load_Texture2D("Game/Menus/Answer_No"));
+        unknown = new Image(Load_Texture2D("Game/Menus/Answer_Unknown"));
+        foreach (Image answer in new Image[] { yes, no, unknown })
+        {
+            answer.Pos_Cntr = new Vector3(.5f, .5f, 0);
+            answer.IsActive = false;
+            frame.Add_Image(answer);
+        }
+        GuiAction panel = new GuiAction(Settings, this, Scene_Layer, frame);
+        panel.General_Frame.Pos = new Vector3(640, 330, 5);
+        panel.MoveX_Start = -1000;
+        panel.MoveX_Timer.Set_Limit(TimeSpan.FromSeconds(0.5));
+        return panel;
+    }
+
+    /// <summary>
     /// A selector entry: its title text and its description, which shows while it is current.
     /// </summary>
     public Selection Create_Selection(string title, string description, out GuiAction title_gui, out Text title_text, out GuiAction description_gui)
