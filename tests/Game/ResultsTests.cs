@@ -43,10 +43,6 @@ public class ResultsTests
         maker.MatchResult = compatibility;
         game_show.Determine_MatchPotWinnings(maker);
         game_show.Decided_MatchMakers.Add(maker);
-        if (compatibility == 1.0f)
-        {
-            game_show.Found_PerfectMatch();
-        }
     }
 
     static void To_Results(ShowRunner show)
