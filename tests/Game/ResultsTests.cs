@@ -100,12 +100,13 @@ public class ResultsTests
     }
 
     [Fact]
-    public void Two_matches_are_shown_in_turn_and_the_better_result_wins()
+    public void Two_matches_in_one_round_one_perfect_are_shown_in_turn_and_the_perfect_match_wins()
     {
         using ShowRunner show = ShowRunner.At_Main(out VirtualPad pad);
         GameShow game_show = Into_Round(show, true);
         MatchMaker first = game_show.Active_MatchMakers[0], second = game_show.Active_MatchMakers[1];
-        Match(game_show, first, 0, 0.4f);
+        Match(game_show, first, 0, 1.0f);
+        game_show.Found_PerfectMatch();
         Match(game_show, second, 1, 0.8f);
         To_Results(show);
 
@@ -113,7 +114,8 @@ public class ResultsTests
         show.Until_Mode(GameScene.GameModes.MatchResults);
         Assert.Same(second.ChosenMatch, Field<Participant>(show, "MatchResultsMenu", "Candidate"));
         show.Until_Mode(GameScene.GameModes.Winner);
-        Assert.Equal(new[] { second.Name }, game_show.Winners);
+        Assert.False(game_show.PrematureEnd);
+        Assert.Equal(new[] { first.Name }, game_show.Winners);
         show.Until(() => Field<GuiAction>(show, "WinnerMenu", "Info").PoppedIn, 400, "winner in");
         show.Screenshot("winner");
         show.Until_Mode(GameScene.GameModes.Outro);

@@ -147,10 +147,13 @@ class ShowRunner : IDisposable
     }
 
     /// <summary>
-    /// Holds the button for a few frames, then lets go and steps a few more.
+    /// Holds the button for a few frames, then lets go and steps a few more. A frame is stepped
+    /// first: after a pause (a screenshot on a slow machine) the game catches up with many updates
+    /// in one frame, which would see the button held through a whole screen change.
     /// </summary>
     public void Press(VirtualPad pad, Buttons button, int frames = 3)
     {
+        Step();
         pad.Hold(button, true);
         Frames(frames);
         pad.Hold(button, false);

@@ -318,7 +318,8 @@ namespace ThePerfectMatch.Menus
                 // premature end of match pot, but not all fo the match makers yet decided
                 // GO straight to winner bit
                 if (MainGameScene.Game_Show.PerfectMatchFound && 
-                    MainGameScene.Game_Show.Decided_MatchMakers.Count == 0)
+                    MainGameScene.Game_Show.Decided_MatchMakers.Count == 0 &&
+                    MainGameScene.Game_Show.Active_MatchMakers.Count > 0)
                 {
                     MainGameScene.Game_Show.Invoke_Premature_End();
                 }
