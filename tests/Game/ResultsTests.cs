@@ -43,6 +43,10 @@ public class ResultsTests
         maker.MatchResult = compatibility;
         game_show.Determine_MatchPotWinnings(maker);
         game_show.Decided_MatchMakers.Add(maker);
+        if (compatibility == 1.0f)
+        {
+            game_show.Found_PerfectMatch();
+        }
     }
 
     static void To_Results(ShowRunner show)
@@ -106,7 +110,6 @@ public class ResultsTests
         GameShow game_show = Into_Round(show, true);
         MatchMaker first = game_show.Active_MatchMakers[0], second = game_show.Active_MatchMakers[1];
         Match(game_show, first, 0, 1.0f);
-        game_show.Found_PerfectMatch();
         Match(game_show, second, 1, 0.8f);
         To_Results(show);
 
