@@ -84,7 +84,7 @@ namespace GameFrame
         }
         public void Add_to_Manager(EventManager manager)
         {
-            if (!manager.Events.Contains(this))
+            if (!manager.Events.Contains(this) && !manager.Events_to_Add.Contains(this))
             {
                 manager.Events_to_Add.Add(this);
             }
@@ -106,7 +106,7 @@ namespace GameFrame
         }
         public void Add_Effect(EventEffect effect)
         {
-            if (!this.Effects.Contains(effect))
+            if (!this.Effects.Contains(effect) && !this.Effects_to_Add.Contains(effect))
             {
                 this.Effects_to_Add.Add(effect);
             }

@@ -45,13 +45,9 @@ namespace GameFrame
                 this.Events_to_Remove.Clear();
             }
         }
-        /// <summary>
-        /// The check looks only at Events, not at the queue, so two calls in one frame queue the
-        /// event twice.
-        /// </summary>
         public void Add_Event(Event _event)
         {
-            if (!this.Events.Contains(_event))
+            if (!this.Events.Contains(_event) && !this.Events_to_Add.Contains(_event))
             {
                 this.Events_to_Add.Add(_event);
             }

@@ -85,12 +85,12 @@ namespace GameFrame
 
         public void Check_New_SignIns()
         {
-            // Sign-in has ended when the count of signed-in gamers is the same as before the Guide
-            // opened. If no storage was picked for the player, they are asked whether to go on
-            // without a profile.
-            if (GettingProfile && Gamer.SignedInGamers.Count == LastPlayerCount)
+            // Sign-in has ended when the Guide has closed. If the count of signed-in gamers is the
+            // same as before the Guide opened and no storage was picked for the player, they are
+            // asked whether to go on without a profile.
+            if (GettingProfile && !Guide.IsVisible)
             {
-                if (PlayerSigningIn.Profile_Storage == null)
+                if (Gamer.SignedInGamers.Count == LastPlayerCount && PlayerSigningIn.Profile_Storage == null)
                 {
                     Guide.BeginShowMessageBox(
                         PlayerSigningIn.Controller.Index,

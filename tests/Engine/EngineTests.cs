@@ -5,6 +5,8 @@ using GameFrame;
 using GameFrame.Nodes;
 using GameFrame.Nodes.Devices;
 using GameFrame.Nodes.Elements;
+using GameFrame.Nodes.Elements.Images;
+using GameFrame.Renderers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Storage;
 using Xunit;
@@ -141,6 +143,33 @@ public class EngineTests
         Assert.Equal(Color.Red, game.Pixel(110, 60));
         Assert.Equal(Color.Blue, game.Pixel(10, 10));
         Assert.Equal(Color.Blue, game.Pixel(125, 60));
+
+        // The view turned half round about the middle of the screen.
+        camera.View.Rtn.Z = MathHelper.Pi;
+        camera.View.Rtn_Cntr = new Vector3(160, 120, 0);
+        game.RunOneFrame();
+        Assert.Equal(Color.Red, game.Pixel(210, 180));
+        Assert.Equal(Color.Blue, game.Pixel(110, 60));
+    }
+
+    [Fact]
+    public void Animation_counts_the_cels_of_its_framesets_and_a_one_shot_play_ends_on_the_last()
+    {
+        Animation animation = new Animation();
+        Frameset frameset = new Frameset(0, 0, 40, 20, 2, 1);
+        frameset.Add_to_Animation(animation);
+        Assert.Equal(2, animation.FrameCount);
+
+        Animations2DRenderer renderer = new Animations2DRenderer(null);
+        animation.Play();
+        renderer.Process(animation);
+        Assert.Equal(2, animation.CurrentFrame);
+        renderer.Process(animation);
+        Assert.True(animation.Stopped);
+        Assert.Equal(2, animation.CurrentFrame);
+
+        frameset.Remove_From_Animation(animation);
+        Assert.Equal(0, animation.FrameCount);
     }
 
     [Fact]

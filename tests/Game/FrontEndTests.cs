@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Microsoft.Xna.Framework.Input;
 using ThePerfectMatch.Scenes;
 using Xunit;
@@ -35,8 +36,8 @@ public class FrontEndTests
             show.Frames(20);
             pad.Hold(Buttons.DPadLeft, false);
             float overscan = show.Game_Scene.Options_Settings.OverscanAmount;
-            // Down from 1 by 0.01 a frame; a slow machine runs more frames a step, down to 0.
-            Assert.InRange(overscan, 0f, 0.95f);
+            // Down from 1 by 0.01 a step, one step each quarter second the direction is held.
+            Assert.InRange(overscan, 0.85f, 0.99f);
             show.Press(pad, Buttons.Start);
 
             string saved = File.ReadAllText(Path.Combine(Microsoft.Xna.Framework.Storage.StorageDevice.Root, "Saved Data", "Settings"));
@@ -44,6 +45,11 @@ public class FrontEndTests
             show.Until_Mode(GameScene.GameModes.Main);
             show.Frames(300);
             show.Screenshot("main");
+
+            // The backdrop is already fully shown: a fade in ends at once.
+            Backdrop backdrop = show.Scene_Manager.Scenes.OfType<Backdrop>().Single();
+            backdrop.FadeIn();
+            Assert.True(backdrop.Faded);
         }
     }
 }

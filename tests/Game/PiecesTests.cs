@@ -43,6 +43,7 @@ public class PiecesTests
     {
         using ShowRunner show = Started();
         GameShow game_show = show.Game_Scene.Game_Show;
+        game_show.Match_Level = GameShow.MatchLevel.Intermediate;
         game_show.Set_GameShow(show.Game_Scene, new[] { new MatchMaker(show.Scene_Manager.Player_Manager.Players.FirstOrDefault()) });
         game_show.Take_All_Candidates_Picture(show.Scene_Manager.Graphics_2D);
 
@@ -55,6 +56,17 @@ public class PiecesTests
         Assert.Contains(candidate.Picture, candidate.Picture_Frame.Images);
         Assert.NotNull(candidate.Picture.Txtr);
         Assert.Equal("Participants/" + candidate.Gender + "/1/", candidate.Voice.Path);
+
+        // Intermediate: each changed look costs 8 %, each changed interest 15 %, so a candidate's
+        // compatibility tells how many of the contestant's interests it still shares.
+        PersonalInfo contestant = game_show.Contestant.Personal_Info;
+        foreach (Participant each in game_show.Candidates)
+        {
+            Appearances a = each.Personal_Info.Appearance, c = contestant.Appearance;
+            int looks_changed = new[] { a.Physique != c.Physique, a.Face_Shape != c.Face_Shape, a.Skin_Color != c.Skin_Color, a.Hair_Color != c.Hair_Color, a.Eye_Color != c.Eye_Color }.Count(changed => changed);
+            int shared = each.Personal_Info.Interest.Subject.Intersect(contestant.Interest.Subject).Count();
+            Assert.Equal(100 - 8 * looks_changed - 15 * (4 - shared), each.Compatibility * 100, 1);
+        }
     }
 
     [Fact]

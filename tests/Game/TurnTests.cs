@@ -84,6 +84,28 @@ public class TurnTests
     }
 
     [Fact]
+    public void Interests_asked_at_once_count_each_of_the_four_slots_subjects_once()
+    {
+        using ShowRunner show = ShowRunner.At_Main(out VirtualPad pad);
+        show.Jump_Into_Show(GameScene.GameModes.Contestant, GameShow.MatchLevel.Intermediate);
+        GameShow game_show = show.Game_Scene.Game_Show;
+        game_show.Give_MatchPoints();
+        // The four slots start on Art, Entertainment, Cooking and Athletics: one of them is the
+        // contestant's.
+        game_show.Contestant.Personal_Info.Interest.Subject = new[] { Interests.Subjects.Art, Interests.Subjects.Math, Interests.Subjects.Science, Interests.Subjects.History };
+        show.Until(() => Field<bool>(Menu(show, "ContestantMenu"), "Entered"), 300, "contestant entered");
+
+        Right_Stick_X(show, pad, 1);
+        GuiAction info = Field<GuiAction>(Menu(show, "ContestantMenu"), "Info");
+        show.Until(() => Field<GameFrame.Nodes.Frame>(Menu(show, "ContestantMenu"), "Interests_Frame").IsActive && info.PopIn_Timer.Get_Time() == info.PopIn_Timer.Get_Limit(), 120, "interests in");
+        show.Frames(35);
+        // Y asks whether at least two of them are the contestant's.
+        show.Press(pad, Buttons.Y);
+        Until_State(show, "ContestantMenu", "Answer_State", "In");
+        Assert.True(Field<Image>(Menu(show, "ContestantMenu"), "Answered_No").IsActive);
+    }
+
+    [Fact]
     public void Deep_interview_asks_the_candidate_about_another_and_spends_points()
     {
         Guide.IsTrialMode = false;

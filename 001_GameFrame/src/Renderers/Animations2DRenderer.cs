@@ -47,6 +47,7 @@ namespace GameFrame.Renderers {
                      anim.Stop();
                      // Keeps the stop frame from overwriting the last frame on the tick the
                      // animation finishes.
+                     anim.CurrentFrame = anim.FrameCount;
                      last_frame = true;
                   }
                   else {

@@ -630,6 +630,8 @@ namespace GameFrame.Renderers
             img.Rtn_Mat = Matrix.CreateTranslation(-(camera.View.Pos + camera.View.Rtn_Cntr))
                 * Matrix.CreateRotationZ(camera.View.Rtn.Z)
                 * Matrix.CreateTranslation(camera.View.Pos + camera.View.Rtn_Cntr);
+
+            img.Final_Mat *= img.Rtn_Mat;
         }
 
         public void Z_Order(Frame frame)

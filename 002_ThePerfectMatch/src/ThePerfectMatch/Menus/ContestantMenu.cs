@@ -122,11 +122,12 @@ namespace ThePerfectMatch.Menus
         int Old_Subject_Num = 1;
         int Subject_Num = 0;
         /// <summary>
-        /// Matches the default zeros in Interest_Num, so a slot's label is only written once its
-        /// value changes away from 0.
+        /// Matches the starting subjects in Interest_Num, so a slot's label is only written once
+        /// its value changes. The four slots start on four different subjects, as Check_For_Skip
+        /// keeps them.
         /// </summary>
-        int[] Old_Interest_Num = new int[4];
-        int[] Interest_Num = new int[4];
+        int[] Old_Interest_Num = new int[] { 0, 1, 2, 3 };
+        int[] Interest_Num = new int[] { 0, 1, 2, 3 };
 
         Frame Personality_Frame = new Frame();
         Text Trait_1;

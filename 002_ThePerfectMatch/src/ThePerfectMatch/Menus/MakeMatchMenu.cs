@@ -391,7 +391,7 @@ namespace ThePerfectMatch.Menus
                         }
                     }
 
-                    if (MainGameScene.Game_Show.Current_MatchMaker.Player_Info.Controller.A_Down())
+                    else if (MainGameScene.Game_Show.Current_MatchMaker.Player_Info.Controller.A_Down())
                     {
                         if (Shown_Candidates[1].AlreadyChosen == false)
                         {
@@ -408,7 +408,7 @@ namespace ThePerfectMatch.Menus
                         }
                     }
 
-                    if (MainGameScene.Game_Show.Current_MatchMaker.Player_Info.Controller.B_Down())
+                    else if (MainGameScene.Game_Show.Current_MatchMaker.Player_Info.Controller.B_Down())
                     {
                         if (Shown_Candidates[2].AlreadyChosen == false)
                         {
@@ -425,7 +425,7 @@ namespace ThePerfectMatch.Menus
                         }
                     }
 
-                    if (MainGameScene.Game_Show.Current_MatchMaker.Player_Info.Controller.Y_Down())
+                    else if (MainGameScene.Game_Show.Current_MatchMaker.Player_Info.Controller.Y_Down())
                     {
                         if (Shown_Candidates[3].AlreadyChosen == false)
                         {                          

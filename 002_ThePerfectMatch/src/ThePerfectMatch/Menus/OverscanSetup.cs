@@ -48,8 +48,8 @@ namespace ThePerfectMatch.Menus
 			OverscanGuide.Add_to_Layer( Scene_Layer );
 
 			Delay_Timer = new Timer( Time_Manager );
-			// Delay_Timer is started after each input but nothing here waits on it, so held
-			// directions change the value every frame it reads as down.
+			// Delay_Timer is started after each input, and a held direction changes the value
+			// again only once it is back to zero.
 			Delay_Timer.Set_Limit( TimeSpan.FromSeconds( 0.25 ) );
 			Delay_Timer.OnLimitReach = LimitAction.No_Action;
 		}
@@ -97,8 +97,9 @@ namespace ThePerfectMatch.Menus
 		public override void Controller_Input()
 		{
 			if( 
-				Controller_in_Use.DPadLeft_Down() || 
-				Controller_in_Use.LeftThumbstickLeft_Down() 
+				Delay_Timer.Get_Time() == TimeSpan.Zero &&
+				( Controller_in_Use.DPadLeft_Down() || 
+				Controller_in_Use.LeftThumbstickLeft_Down() )
 			)
 			{
 				// Overscan moves in steps of 0.01 and is clamped to 0.0 to 1.0; for example 0.995
@@ -111,8 +112,9 @@ namespace ThePerfectMatch.Menus
 			}
 			
 			if( 
-				Controller_in_Use.DPadRight_Down() || 
-				Controller_in_Use.LeftThumbstickRight_Down() 
+				Delay_Timer.Get_Time() == TimeSpan.Zero &&
+				( Controller_in_Use.DPadRight_Down() || 
+				Controller_in_Use.LeftThumbstickRight_Down() )
 			)
 			{
 				MainGameScene.Options_Settings.OverscanAmount += 0.01f;

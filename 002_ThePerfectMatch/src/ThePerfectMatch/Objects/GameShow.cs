@@ -254,7 +254,7 @@ namespace ThePerfectMatch.Objects
             personal_info.Interest.Subject[0] = (Interests.Subjects)num[0];
             num[1] = Tool.Get_NonRepeatedNum(0, 9, num[0]);
             personal_info.Interest.Subject[1] = (Interests.Subjects)num[1];
-            num[2] = Tool.Get_NonRepeatedNum(0, 9, num);
+            num[2] = Tool.Get_NonRepeatedNum(0, 9, num[0], num[1]);
             personal_info.Interest.Subject[2] = (Interests.Subjects)num[2];
             personal_info.Interest.Subject[3] = (Interests.Subjects)Tool.Get_NonRepeatedNum(0, 9, num);
 
@@ -584,10 +584,10 @@ namespace ThePerfectMatch.Objects
                         total = 0;
                     }
 
+                    List<int> candidate_subjects = new List<int>();
                     for (int o = 0; o < total; o++)
                     {
                         int d = Tool.Get_NonRepeatedNum(0, 3, p_index.ToArray());
-                        List<int> candidate_subjects = new List<int>();
                         candidate_subjects.Add((int)cand_info.Interest.Subject[0]);
                         candidate_subjects.Add((int)cand_info.Interest.Subject[1]);
                         candidate_subjects.Add((int)cand_info.Interest.Subject[2]);
@@ -596,7 +596,8 @@ namespace ThePerfectMatch.Objects
                         {
                             case 0:
                                 // The replacement subject excludes all four subjects the candidate
-                                // currently holds, so it can never duplicate one.
+                                // currently holds and every subject replaced before it, so it can
+                                // never duplicate one or bring a replaced one back.
                                 cand_info.Interest.Subject[0] = (Interests.Subjects)(Tool.Get_NonRepeatedNum(0, 9, candidate_subjects.ToArray()));
                                 candidate_subjects.Add((int)cand_info.Interest.Subject[0]);
                                 break;

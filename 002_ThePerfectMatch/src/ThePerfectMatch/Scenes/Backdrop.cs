@@ -55,7 +55,7 @@ internal class Backdrop : Scene
         }
         // The 0.01 steps can overshoot 1, so the value is clamped and Faded is set only here;
         // Faded never turns true while opacity is still below 1.
-        if (Screen.Rendering.Opacity > 1f)
+        if (Screen.Rendering.Opacity >= 1f)
         {
             Screen.Rendering.Opacity = 1f;
             Faded = true;

@@ -37,19 +37,21 @@ namespace GameFrame.Nodes.Elements.Images
             this.Cels_Y = cels_y;
         }
         /// <summary>
-        /// Unlike Animation.Add_Frameset, this does not change the animation's FrameCount.
+        /// Like Animation.Add_Frameset, this adds the frameset's cels to the animation's FrameCount.
         /// </summary>
         public void Add_to_Animation(Animation animation)
         {
             if (!animation.Framesets.Contains(this))
             {
                 animation.Framesets.Add(this);
+                animation.FrameCount += this.Cels_X * this.Cels_Y;
                 this.Parent_Animations.Add(animation);
             }
         }
         public void Remove_From_Animation(Animation animation)
         {
-            animation.Framesets.Remove(this);
+            if (animation.Framesets.Remove(this))
+                animation.FrameCount -= this.Cels_X * this.Cels_Y;
             this.Parent_Animations.Remove(animation);
         }
     }
