@@ -616,8 +616,8 @@ namespace GameFrame.Renderers
 
             // Maps view size to screen size. For example, a 600-wide view on a 300-wide screen
             // scales by 0.5.
-            scl_amt.X = (float)camera.Screen.Width / (float)camera.View.Width;
-            scl_amt.Y = (float)camera.Screen.Height / (float)camera.View.Height;
+            scl_amt.X = (float)camera.Screen.Width / camera.View.Width;
+            scl_amt.Y = (float)camera.Screen.Height / camera.View.Height;
 
 
             img.Scl_Mat = Matrix.CreateTranslation(-scl_cntr)
