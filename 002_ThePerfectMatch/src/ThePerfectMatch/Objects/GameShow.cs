@@ -194,33 +194,27 @@ namespace ThePerfectMatch.Objects
             int number = 0;
             float pitch = 0;
 
-            PersonalInfo personal_info;
-
             // The contestant gets 1 in the slot where candidates get their similarity fraction.
-            float refusal_chance = 1;
+            float compatibility = 1;
 
             if (Contestant_Gender == ContestantGender.Male)
             {
                 gender = "Male";
                 name = ((NameList.Male)(Tool.Get_RandomNum(0, 180))).ToString();
                 number = Tool.Get_RandomNum(1, 26);
-                int side = Tool.Get_RandomNum(0, 100);
                 // Male voices are tweened across -0.25 to 0.1 and female voices across -0.1 to
                 // 0.25.
-                pitch = Tool.TweenValues(-0.25f, 0.1f, side, 100);
+                pitch = Tool.TweenValues(-0.25f, 0.1f, Tool.Get_RandomNum(0, 100), 100);
             }
             else
             {
                 gender = "Female";
                 name = ((NameList.Female)(Tool.Get_RandomNum(0, 160))).ToString();
                 number = Tool.Get_RandomNum(1, 26);
-                int side = Tool.Get_RandomNum(0, 100);
-                pitch = Tool.TweenValues(-0.1f, 0.25f, side, 100);
+                pitch = Tool.TweenValues(-0.1f, 0.25f, Tool.Get_RandomNum(0, 100), 100);
             }
 
-            personal_info = Create_Random_Personal_Info();
-
-            Contestant = new Participant(Settings, scene, name, gender, number, pitch, personal_info, refusal_chance);
+            Contestant = new Participant(Settings, scene, name, gender, number, pitch, Create_Random_Personal_Info(), compatibility);
 
             // This replaces the info passed to the constructor, and candidates are derived from
             // the value set here.
@@ -249,14 +243,14 @@ namespace ThePerfectMatch.Objects
 
             // The Art values above are placeholders. Each subject drawn here excludes the ones
             // drawn before it, so the four interests never repeat.
-            int[] num = new int[3];
-            num[0] = Tool.Get_RandomNum(0, 9);
-            personal_info.Interest.Subject[0] = (Interests.Subjects)num[0];
-            num[1] = Tool.Get_NonRepeatedNum(0, 9, num[0]);
-            personal_info.Interest.Subject[1] = (Interests.Subjects)num[1];
-            num[2] = Tool.Get_NonRepeatedNum(0, 9, num[0], num[1]);
-            personal_info.Interest.Subject[2] = (Interests.Subjects)num[2];
-            personal_info.Interest.Subject[3] = (Interests.Subjects)Tool.Get_NonRepeatedNum(0, 9, num);
+            int[] drawn_subjects = new int[3];
+            drawn_subjects[0] = Tool.Get_RandomNum(0, 9);
+            personal_info.Interest.Subject[0] = (Interests.Subjects)drawn_subjects[0];
+            drawn_subjects[1] = Tool.Get_NonRepeatedNum(0, 9, drawn_subjects[0]);
+            personal_info.Interest.Subject[1] = (Interests.Subjects)drawn_subjects[1];
+            drawn_subjects[2] = Tool.Get_NonRepeatedNum(0, 9, drawn_subjects[0], drawn_subjects[1]);
+            personal_info.Interest.Subject[2] = (Interests.Subjects)drawn_subjects[2];
+            personal_info.Interest.Subject[3] = (Interests.Subjects)Tool.Get_NonRepeatedNum(0, 9, drawn_subjects);
 
             return personal_info;
         }
@@ -267,34 +261,34 @@ namespace ThePerfectMatch.Objects
         /// </summary>
         public void Create_Candidates(Scene scene)
         {
-            // Percentage cost of each difference: num[0] per appearance trait, num[1] per interest
-            // and num[2] per personality trait. A cost of zero means that category is never varied
-            // at that level.
-            int[] num = new int[3];
+            // Percentage cost of each difference: difference_cost[0] per appearance trait,
+            // difference_cost[1] per interest and difference_cost[2] per personality trait. A cost of
+            // zero means that category is never varied at that level.
+            int[] difference_cost = new int[3];
 
             switch (Match_Level)
             {
                 case MatchLevel.Deep:
-                    num[0] = 4;
-                    num[1] = 10;
-                    num[2] = 10;
+                    difference_cost[0] = 4;
+                    difference_cost[1] = 10;
+                    difference_cost[2] = 10;
                     break;
                 case MatchLevel.Intermediate:
-                    num[0] = 8;
-                    num[1] = 15;
-                    num[2] = 0;
+                    difference_cost[0] = 8;
+                    difference_cost[1] = 15;
+                    difference_cost[2] = 0;
                     break;
                 case MatchLevel.Shallow:
-                    num[0] = 20;
-                    num[1] = 0;
-                    num[2] = 0;
+                    difference_cost[0] = 20;
+                    difference_cost[1] = 0;
+                    difference_cost[2] = 0;
                     break;
             }
-            int rand;
-            // One candidate is built per slot, so dups is 20.
-            int dups = Candidates.Length;
+            int slot;
+            // One candidate is built per slot, so candidate_count is 20.
+            int candidate_count = Candidates.Length;
             List<int> candidate_index = new List<int>();
-            int r = 0;
+            int name_num = 0;
             string name = " ";
             string gender = " ";
             int number = 0;
@@ -321,26 +315,24 @@ namespace ThePerfectMatch.Objects
             int n;
             List<int> name_index = new List<int>();
             List<int> number_index = new List<int>();
-            for (n = 0; n < dups; n++)
+            for (n = 0; n < candidate_count; n++)
             {
                 if(Contestant_Gender == ContestantGender.Female)
                 {
                     gender = "Male";
                     // Past picks are excluded, so no two candidates share a name or a number.
-                    r = Tool.Get_NonRepeatedNum(0, 180, name_index.ToArray());
-                    name_index.Add(r);
-                    name = ((NameList.Male)(r)).ToString();
-                    int side = Tool.Get_RandomNum(0, 100);
-                    pitch = Tool.TweenValues(-0.25f, 0.1f, side, 100);
+                    name_num = Tool.Get_NonRepeatedNum(0, 180, name_index.ToArray());
+                    name_index.Add(name_num);
+                    name = ((NameList.Male)(name_num)).ToString();
+                    pitch = Tool.TweenValues(-0.25f, 0.1f, Tool.Get_RandomNum(0, 100), 100);
                 }
                 else
                 {
                     gender = "Female";
-                    r = Tool.Get_NonRepeatedNum(0, 159, name_index.ToArray());
-                    name_index.Add(r);
-                    name = ((NameList.Female)(r)).ToString();
-                    int side = Tool.Get_RandomNum(0, 100);
-                    pitch = Tool.TweenValues(-0.1f, 0.25f, side, 100);
+                    name_num = Tool.Get_NonRepeatedNum(0, 159, name_index.ToArray());
+                    name_index.Add(name_num);
+                    name = ((NameList.Female)(name_num)).ToString();
+                    pitch = Tool.TweenValues(-0.1f, 0.25f, Tool.Get_RandomNum(0, 100), 100);
                 }
                 number = Tool.Get_NonRepeatedNum(1, 26, number_index.ToArray());
                 number_index.Add(number);
@@ -371,15 +363,15 @@ namespace ThePerfectMatch.Objects
                 float percent_sim = 100;
                 // Each candidate goes into a free random slot, so the build order (n) does not
                 // reveal which slot holds which candidate.
-                rand = Tool.Get_NonRepeatedNum(0, dups - 1, candidate_index.ToArray());
+                slot = Tool.Get_NonRepeatedNum(0, candidate_count - 1, candidate_index.ToArray());
 
-                List<int> p_index = new List<int>();
+                List<int> changed_traits = new List<int>();
                 int high = 0;
                 int low = 0;
                 int total = 0;
-                bool zero_p = false;
-                bool zero_s = false;
-                bool zero_i = false;
+                bool zero_appearance = false;
+                bool zero_interests = false;
+                bool zero_personality = false;
 
                 // The first candidates built get certain categories locked to zero differences. At
                 // every level, n == 0 ends up with no differences and a score of 100, so each show
@@ -389,71 +381,71 @@ namespace ThePerfectMatch.Objects
                     case MatchLevel.Deep:
                         if(n == 0)
                         {
-                            zero_p = true;
-                            zero_s = true;
-                            zero_i = true;
+                            zero_appearance = true;
+                            zero_interests = true;
+                            zero_personality = true;
                         }
                         if (n == 1)
                         {
-                            zero_p = true;
-                            zero_s = true;
+                            zero_appearance = true;
+                            zero_interests = true;
                         }
                         if (n == 2)
                         {
-                            zero_p = true;
-                            zero_i = true;
+                            zero_appearance = true;
+                            zero_personality = true;
                         }
                         if (n == 3)
                         {
-                            zero_s = true;
-                            zero_i = true;
+                            zero_interests = true;
+                            zero_personality = true;
                         }
                         if (n == 4)
                         {
-                            int trinary_r = Tool.Get_RandomNum(1, 2);
+                            int coin_toss = Tool.Get_RandomNum(1, 2);
 
-                            switch (trinary_r)
+                            switch (coin_toss)
                             {
                                 case 1:
-                                    zero_p = true;
-                                    zero_s = true;
+                                    zero_appearance = true;
+                                    zero_interests = true;
                                     break;
                                 default:
-                                    zero_p = true;
-                                    zero_i = true;
+                                    zero_appearance = true;
+                                    zero_personality = true;
                                     break;
                             }
                         }
                         if (n == 5)
                         {
-                            int trinary_r = Tool.Get_RandomNum(1, 2);
+                            int coin_toss = Tool.Get_RandomNum(1, 2);
 
-                            switch (trinary_r)
+                            switch (coin_toss)
                             {
                                 case 1:
-                                    zero_p = true;
+                                    zero_appearance = true;
                                     break;
                             }
                         }
                         if (n == 6)
                         {
-                            int trinary_r = Tool.Get_RandomNum(1, 2);
+                            int coin_toss = Tool.Get_RandomNum(1, 2);
 
-                            switch (trinary_r)
+                            switch (coin_toss)
                             {
                                 case 1:
-                                    zero_s = true;
+                                    zero_interests = true;
                                     break;
                             }
                         }
                         if (n == 7)
                         {
-                            int trinary_r = Tool.Get_RandomNum(1, 2);
+                            int coin_toss = Tool.Get_RandomNum(1, 2);
 
-                            switch (trinary_r)
+                            switch (coin_toss)
                             {
                                 case 1:
-                                    zero_i = true;
+                                    zero_personality = true;
                                     break;
                             }
                         }
@@ -461,36 +453,36 @@ namespace ThePerfectMatch.Objects
                     case MatchLevel.Intermediate:
                         if(n == 0)
                         {
-                            zero_p = true;
-                            zero_s = true;
+                            zero_appearance = true;
+                            zero_interests = true;
                         }
                         if(n == 1 || n == 2)
                         {
-                            zero_p = true;
+                            zero_appearance = true;
                         }
                         if (n == 3 || n == 4)
                         {
-                            zero_s = true;
+                            zero_interests = true;
                         }
                         if (n == 5)
                         {
-                            int trinary_r = Tool.Get_RandomNum(1, 2);
+                            int coin_toss = Tool.Get_RandomNum(1, 2);
 
-                            switch (trinary_r)
+                            switch (coin_toss)
                             {
                                 case 1:
-                                    zero_p = true;
+                                    zero_appearance = true;
                                     break;
                             }
                         }
                         if (n == 6)
                         {
-                            int trinary_r = Tool.Get_RandomNum(1, 2);
+                            int coin_toss = Tool.Get_RandomNum(1, 2);
 
-                            switch (trinary_r)
+                            switch (coin_toss)
                             {
                                 case 1:
-                                    zero_s = true;
+                                    zero_interests = true;
                                     break;
                             }
                         }
@@ -498,7 +490,7 @@ namespace ThePerfectMatch.Objects
                     case MatchLevel.Shallow:
                         if(n == 0)
                         {
-                            zero_p = true;
+                            zero_appearance = true;
                         }
                         break;
                 }
@@ -522,7 +514,7 @@ namespace ThePerfectMatch.Objects
                         break;
                 }
                 
-                if(zero_p == false)
+                if(zero_appearance == false)
                 {
                     total = Tool.Get_RandomNum(low, high);
                 }
@@ -535,7 +527,7 @@ namespace ThePerfectMatch.Objects
                 {
                     // Each trait is changed at most once, and its new value excludes the
                     // contestant's, so every change is a real difference.
-                    int d = Tool.Get_NonRepeatedNum(0, 4, p_index.ToArray());
+                    int d = Tool.Get_NonRepeatedNum(0, 4, changed_traits.ToArray());
                     switch (d)
                     {
                         case 0:
@@ -554,11 +546,11 @@ namespace ThePerfectMatch.Objects
                             cand_info.Appearance.Eye_Color = (Appearances.EyeColor)(Tool.Get_NonRepeatedNum(0, 2, cont_pers_index[d]));
                             break;
                     }
-                    percent_sim -= num[0];
-                    p_index.Add(d);
+                    percent_sim -= difference_cost[0];
+                    changed_traits.Add(d);
                 }
 
-                p_index.Clear();
+                changed_traits.Clear();
                 high = 4;
                 low = 0;
                 total = 0;
@@ -575,7 +567,7 @@ namespace ThePerfectMatch.Objects
                 // Interests only vary at Intermediate and Deep levels.
                 if (Match_Level == MatchLevel.Intermediate || Match_Level == MatchLevel.Deep)
                 {
-                    if (zero_s == false)
+                    if (zero_interests == false)
                     {
                         total = Tool.Get_RandomNum(low, high);
                     }
@@ -587,7 +579,7 @@ namespace ThePerfectMatch.Objects
                     List<int> candidate_subjects = new List<int>();
                     for (int o = 0; o < total; o++)
                     {
-                        int d = Tool.Get_NonRepeatedNum(0, 3, p_index.ToArray());
+                        int d = Tool.Get_NonRepeatedNum(0, 3, changed_traits.ToArray());
                         candidate_subjects.Add((int)cand_info.Interest.Subject[0]);
                         candidate_subjects.Add((int)cand_info.Interest.Subject[1]);
                         candidate_subjects.Add((int)cand_info.Interest.Subject[2]);
@@ -614,10 +606,10 @@ namespace ThePerfectMatch.Objects
                                 candidate_subjects.Add((int)cand_info.Interest.Subject[3]);
                                 break;
                         }
-                        percent_sim -= num[1];
-                        p_index.Add(d);
+                        percent_sim -= difference_cost[1];
+                        changed_traits.Add(d);
                     }
-                    p_index.Clear();
+                    changed_traits.Clear();
                 }
 
                 high = 4;
@@ -628,7 +620,7 @@ namespace ThePerfectMatch.Objects
                 if(Match_Level == MatchLevel.Deep)
                 {
                     low = 1;
-                    if (zero_i == false)
+                    if (zero_personality == false)
                     {
                         total = Tool.Get_RandomNum(low, high);
                     }
@@ -638,7 +630,7 @@ namespace ThePerfectMatch.Objects
                     }
                     for (int i = 0; i < total; i++)
                     {
-                        int d = Tool.Get_NonRepeatedNum(0, 3, p_index.ToArray());
+                        int d = Tool.Get_NonRepeatedNum(0, 3, changed_traits.ToArray());
                         switch (d)
                         {
                             case 0:
@@ -654,17 +646,17 @@ namespace ThePerfectMatch.Objects
                                 cand_info.Personality.Attentive = (PersonalityTraits.HasTrait)(Tool.Get_NonRepeatedNum(0, 1, cont_pers_index[d + 9]));
                                 break;
                         }
-                        percent_sim -= num[2];
-                        p_index.Add(d);
+                        percent_sim -= difference_cost[2];
+                        changed_traits.Add(d);
                     }
-                    p_index.Clear();
+                    changed_traits.Clear();
                 }
                 
 
                 // Passed as a 0 to 1 fraction. For example, Deep with 3 appearance, 2 interest and
                 // 1 personality changes gives 100 - 12 - 20 - 10 = 58, so 0.58.
-                Candidates[rand] = new Participant(Settings, scene, name, gender, number, pitch, cand_info, (percent_sim * 0.01f));
-                candidate_index.Add(rand);
+                Candidates[slot] = new Participant(Settings, scene, name, gender, number, pitch, cand_info, (percent_sim * 0.01f));
+                candidate_index.Add(slot);
             }
 
             // Slot 0 is only the starting selection. It is not necessarily the best match.
@@ -769,20 +761,20 @@ namespace ThePerfectMatch.Objects
 
             float closeness = 0;
 
-            foreach (MatchMaker mcmkr in Total_MatchMakers)
+            foreach (MatchMaker match_maker in Total_MatchMakers)
             {
-                if(mcmkr.MatchResult >= closeness)
+                if(match_maker.MatchResult >= closeness)
                 {
-                    if(mcmkr.MatchResult == closeness)
+                    if(match_maker.MatchResult == closeness)
                     {
-                        gamers.Add(mcmkr.Name);
+                        gamers.Add(match_maker.Name);
                     }
                     else
                     {
                         gamers.Clear();
-                        gamers.Add(mcmkr.Name);
+                        gamers.Add(match_maker.Name);
                     }
-                    closeness = mcmkr.MatchResult;
+                    closeness = match_maker.MatchResult;
                 }
             }
             
@@ -831,7 +823,7 @@ namespace ThePerfectMatch.Objects
                 object load_data;
                 if(Game_Scene.Storage_Manager.File_Exists(match_maker.Name))
                 {
-                    load_data = (RatingsData)Game_Scene.Storage_Manager.Load(user_data.GetType(), match_maker.Name);
+                    load_data = Game_Scene.Storage_Manager.Load(user_data.GetType(), match_maker.Name);
                 }
                 else
                 {
