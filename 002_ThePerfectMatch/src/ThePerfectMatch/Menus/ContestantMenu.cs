@@ -1072,7 +1072,7 @@ namespace ThePerfectMatch.Menus
         {
             if (MainGameScene.Game_Show.Current_MatchMaker.MatchPoints >= CurrentCost)
             {
-                int COA = 0;
+                int match_count = 0;
 
                 foreach (Interests.Subjects subject in Contestant.Personal_Info.Interest.Subject)
                 {
@@ -1080,12 +1080,12 @@ namespace ThePerfectMatch.Menus
                     {
                         if ((int)subject == Interest_Num[I])
                         {
-                            COA++;
+                            match_count++;
                         }
                     }
                 }
 
-                if (COA >= 1)
+                if (match_count >= 1)
                 {
                     Answer_Yes();
                 }
@@ -1110,7 +1110,7 @@ namespace ThePerfectMatch.Menus
         {
             if (MainGameScene.Game_Show.Current_MatchMaker.MatchPoints >= CurrentCost)
             {
-                int COA = 0;
+                int match_count = 0;
 
                 foreach (Interests.Subjects subject in Contestant.Personal_Info.Interest.Subject)
                 {
@@ -1118,12 +1118,12 @@ namespace ThePerfectMatch.Menus
                     {
                         if ((int)subject == Interest_Num[I])
                         {
-                            COA++;
+                            match_count++;
                         }
                     }
                 }
 
-                if (COA >= 2)
+                if (match_count >= 2)
                 {
                     Answer_Yes();
                 }
@@ -1148,7 +1148,7 @@ namespace ThePerfectMatch.Menus
         {
             if (MainGameScene.Game_Show.Current_MatchMaker.MatchPoints >= CurrentCost)
             {
-                int COA = 0;
+                int match_count = 0;
 
                 foreach (Interests.Subjects subject in Contestant.Personal_Info.Interest.Subject)
                 {
@@ -1156,12 +1156,12 @@ namespace ThePerfectMatch.Menus
                     {
                         if ((int)subject == Interest_Num[I])
                         {
-                            COA++;
+                            match_count++;
                         }
                     }
                 }
 
-                if (COA >= 3)
+                if (match_count >= 3)
                 {
                     Answer_Yes();
                 }
@@ -1187,7 +1187,7 @@ namespace ThePerfectMatch.Menus
         {
             if (MainGameScene.Game_Show.Current_MatchMaker.MatchPoints >= CurrentCost)
             {
-                int COA = 0;
+                int match_count = 0;
 
                 foreach (Interests.Subjects subject in Contestant.Personal_Info.Interest.Subject)
                 {
@@ -1195,12 +1195,12 @@ namespace ThePerfectMatch.Menus
                     {
                         if ((int)subject == Interest_Num[I])
                         {
-                            COA++;
+                            match_count++;
                         }
                     }
                 }
 
-                if (COA == 4)
+                if (match_count == 4)
                 {
                     Answer_Yes();
                 }

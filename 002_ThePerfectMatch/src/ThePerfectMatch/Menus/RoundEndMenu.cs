@@ -339,21 +339,20 @@ namespace ThePerfectMatch.Menus
 					Host_Cue.Is_NotTalking()
 				)
 				{
-					//Converting to Bool
-					bool converted_bool = false;
+					bool anyone_voted_yes = false;
 					foreach( MatchMaker match_maker in 
 							 MainGameScene.Game_Show.Active_MatchMakers )
 					{
 						if( match_maker.MakeMatch == 
 							MatchMaker.MakeMatchState.Yes )
 						{
-							converted_bool = true;
+							anyone_voted_yes = true;
 							break;
 						}
 					}
 
 
-					if( converted_bool )
+					if( anyone_voted_yes )
 					{
 						Host_Cue.Set_Random_SpokeLast();
 						Host_Cue.Say_Next
@@ -461,21 +460,20 @@ namespace ThePerfectMatch.Menus
 				
 				else
 				{
-					//Converting to Bool
-					bool converted_bool = false;
+					bool anyone_voted_yes = false;
 					foreach( MatchMaker match_maker in 
 							 MainGameScene.Game_Show.Active_MatchMakers )
 					{
 						if( match_maker.MakeMatch == 
 							MatchMaker.MakeMatchState.Yes )
 						{
-							converted_bool = true;
+							anyone_voted_yes = true;
 							break;
 						}
 					}
 
 
-					if( converted_bool )
+					if( anyone_voted_yes )
 					{
 						if( MainGameScene.Game_Show.Active_MatchMakers.Count > 1 )
 							Fade_to_GameMode( GameScene.GameModes.MatchUpStart );
