@@ -242,7 +242,7 @@ namespace ThePerfectMatch.Menus
                     Info.PopOut_Timer.Stop();
                     // The pop-out time goes back to zero because Controller_Input accepts input
                     // only while it is zero.
-                    Info.PopOut_Timer.Set_Time(new TimeSpan(0, 0, 0, 0, 0));
+                    Info.PopOut_Timer.Set_Time(TimeSpan.Zero);
                     Set_ShownCandidates(CandidateGroup);
                     Info.PopIn_Timer.Play();
                 }
@@ -253,7 +253,7 @@ namespace ThePerfectMatch.Menus
                 Info.Pop_In();
             }
 
-            if (Info.PopOut_Timer.Get_Time() != new TimeSpan(0, 0, 0, 0, 0))
+            if (Info.PopOut_Timer.Get_Time() != TimeSpan.Zero)
             {
                 Info.Pop_Out();
             }
@@ -311,20 +311,20 @@ namespace ThePerfectMatch.Menus
             {
                 // The first active matchmaker that wants a match and has none yet goes to
                 // MatchUpStart; when none is left, results are shown.
-                MatchMaker match = null;
+                MatchMaker next_matchmaker = null;
 
                 foreach (MatchMaker matchmaker in MainGameScene.Game_Show.Active_MatchMakers)
                 {
                     if (matchmaker.MakeMatch == MatchMaker.MakeMatchState.Yes && matchmaker.MatchMade == false )
                     {
-                        match = matchmaker;
+                        next_matchmaker = matchmaker;
                         break;
                     }
                 }
 
-                if (match != null)
+                if (next_matchmaker != null)
                 {
-                    MainGameScene.Game_Show.Current_MatchMaker = match;
+                    MainGameScene.Game_Show.Current_MatchMaker = next_matchmaker;
                     Fade_to_GameMode(GameScene.GameModes.MatchUpStart);
                 }
                 else
@@ -343,7 +343,7 @@ namespace ThePerfectMatch.Menus
         {
             // Input only counts while the info panel is fully in and not popping out, so paging
             // can't start a second swap mid-animation.
-            if (Info.PopIn_Timer.Get_Time() == Info.PopIn_Timer.Get_Limit() && Info.PopOut_Timer.Get_Time() == new TimeSpan(0, 0, 0, 0, 0))
+            if (Info.PopIn_Timer.Get_Time() == Info.PopIn_Timer.Get_Limit() && Info.PopOut_Timer.Get_Time() == TimeSpan.Zero)
             {
                 if (MainGameScene.Game_Show.Current_MatchMaker.Player_Info.Controller.DPadLeft_Down() || MainGameScene.Game_Show.Current_MatchMaker.Player_Info.Controller.LeftThumbstickLeft_Down())
                 {
@@ -370,7 +370,7 @@ namespace ThePerfectMatch.Menus
 
                 // Delay_Timer debounces the pick buttons; a dud press restarts it as well, so held
                 // buttons don't repeat.
-                if (Delay_Timer.Get_Time() == new TimeSpan(0, 0, 0, 0, 0))
+                if (Delay_Timer.Get_Time() == TimeSpan.Zero)
                 {
                     // X, A, B and Y pick shown slots 0 to 3 in that order. A candidate already
                     // chosen plays the dud sound instead.

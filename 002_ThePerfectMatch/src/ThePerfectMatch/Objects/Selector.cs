@@ -124,37 +124,37 @@ namespace ThePerfectMatch.Objects
                 MovingAdjustment = 1;
             }
 
-            int ForIteration = Selection_List.CurrentSelection - 1;
-            if (ForIteration < 0)
+            int SelectionIndex = Selection_List.CurrentSelection - 1;
+            if (SelectionIndex < 0)
             {
                 // Wraps negative indices: current 0 of 5 gives 4.
-                ForIteration = Selection_List.Selections.Count + ForIteration;
+                SelectionIndex = Selection_List.Selections.Count + SelectionIndex;
             }
 
-            ForIteration = ForIteration - MovingAdjustment;
-            if (ForIteration < 0)
+            SelectionIndex = SelectionIndex - MovingAdjustment;
+            if (SelectionIndex < 0)
             {
                 // After the plus adjustment, only -1 can occur here, so it becomes the last index.
-                ForIteration = Selection_List.Selections.Count - 1;
+                SelectionIndex = Selection_List.Selections.Count - 1;
             }
                                                 
             // Four slots are filled; with fewer than four entries some will repeat.
-            for (int i = 0; i <= 3; i++)
+            for (int i = 0; i < Shown_Selections.Length; i++)
             {
-                if (ForIteration < 0)
+                if (SelectionIndex < 0)
                 {
-                    ForIteration = Selection_List.Selections.Count - 1;
+                    SelectionIndex = Selection_List.Selections.Count - 1;
                 }
 
-                if (ForIteration > Selection_List.Selections.Count - 1)
+                if (SelectionIndex > Selection_List.Selections.Count - 1)
                 {
-                    ForIteration = 0;
+                    SelectionIndex = 0;
                 }
 
-                Selection_List.Selections[ForIteration].Title.Img.IsActive = true;
+                Selection_List.Selections[SelectionIndex].Title.Img.IsActive = true;
 
-                Shown_Selections[i] = Selection_List.Selections[ForIteration];
-                ForIteration++;
+                Shown_Selections[i] = Selection_List.Selections[SelectionIndex];
+                SelectionIndex++;
             }
         }
 
@@ -225,7 +225,6 @@ namespace ThePerfectMatch.Objects
 
         public void Show_AttachedContent()
         {
-            bool HasToSpeak = ShowAttachedContent.IsActive;
             // Marks the state Shown when any attached item reaches PoppedIn. Call it every frame
             // until then.
             foreach (GuiAction content in Selection_List.Selections[Selection_List.CurrentSelection].AttachedContent)
@@ -246,7 +245,6 @@ namespace ThePerfectMatch.Objects
         /// </summary>
         public void Hide_AttachedContent()
         {
-            bool HasToSpeak = HideAttachedContent.IsActive;
             foreach (GuiAction content in Selection_List.Selections[Selection_List.PreviousSelection].AttachedContent)
             {
                 content.Pop_Out();
