@@ -566,7 +566,7 @@ namespace ThePerfectMatch.Menus
 
             Candidate_Name_Text.Set_Text(MainGameScene.Game_Show.Candidates[CandidateNum].Name);
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Interest_Text.Length; i++)
             {
                 Interest_Text[i].Set_Text(Candidate.Personal_Info.Interest.Subject[i].ToString());
             }

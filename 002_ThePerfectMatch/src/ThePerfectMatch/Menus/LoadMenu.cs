@@ -422,7 +422,7 @@ namespace ThePerfectMatch.Menus
             // later frames from restarting it.
             if (Init)
             {
-                ((Node)Scene_Layer).IsActive = true;
+                Scene_Layer.IsActive = true;
                 Scene_Timer.Play();
 
                 Init = false;
@@ -501,7 +501,7 @@ namespace ThePerfectMatch.Menus
             Total_Loaded++;
             // The interpolated value is truncated by the int cast. The text therefore shows whole
             // percentages only, and 100 is shown only once the full amount is reached.
-            Percent = (int)Tool.TweenValues(0f, 100f, (float)Total_Loaded, (float)Total_Length);
+            Percent = (int)Tool.TweenValues(0f, 100f, Total_Loaded, Total_Length);
             Loading_Text.Set_Text("Loading " + Percent + "%");
 
             // Reaching 100 percent hands control to the splash mode.

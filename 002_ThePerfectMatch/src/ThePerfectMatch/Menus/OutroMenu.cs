@@ -118,9 +118,9 @@ internal class OutroMenu : Menu
     {
         if (Init)
         {
-            // This picks an Outro1 variant numbered from 1 up to HostScript.LineCount[22], never
-            // the same as the last line used.
-            Host_Cue.Say_Next_Specific(this, Settings.VoiceLevel, HostScript.Line.Outro1, Tool.Get_NonRepeatedNum(1, HostScript.LineCount[22], Host_Cue.Get_LastLineUsed()));
+            // This picks an Outro1 variant numbered from 1 up to Outro1's line count, never the same
+            // as the last line used.
+            Host_Cue.Say_Next_Specific(this, Settings.VoiceLevel, HostScript.Line.Outro1, Tool.Get_NonRepeatedNum(1, HostScript.LineCount[(int)HostScript.Line.Outro1], Host_Cue.Get_LastLineUsed()));
             Scene_Timer.Set_Limit(TimeSpan.FromSeconds(1));
             Scene_Timer.Play();
             Init = false;

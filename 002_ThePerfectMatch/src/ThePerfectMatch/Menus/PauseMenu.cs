@@ -227,7 +227,7 @@ namespace ThePerfectMatch.Menus
 
             // Voice_Timer at zero means the previous line's delay has run out. The next pause line
             // is spoken, then a fresh random 6–10s wait starts.
-            if (Voice_Timer.Get_Time() == new TimeSpan(0, 0, 0, 0, 0))
+            if (Voice_Timer.Get_Time() == TimeSpan.Zero)
             {
                 Host_Cue.Say_Next(this, Settings.VoiceLevel, HostScript.Line.Pause);
                 Voice_Timer.Set_Limit(new TimeSpan(0, 0, 0, GameFrame.Tool.Get_RandomNum(6, 10), 0));
@@ -261,7 +261,7 @@ namespace ThePerfectMatch.Menus
                 Main_Selector.Move_Plus();
             }
 
-            if (Delay_Timer.Get_Time() == new TimeSpan(0, 0, 0, 0, 0))
+            if (Delay_Timer.Get_Time() == TimeSpan.Zero)
             {
                 if (Controller_in_Use.A_Down())
                 {

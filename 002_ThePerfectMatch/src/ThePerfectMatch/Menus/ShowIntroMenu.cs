@@ -128,8 +128,8 @@ namespace ThePerfectMatch.Menus
                 Host_Cue.Set_Random_SpokeLast();
                 // A second chit-chat line is chosen with Get_NonRepeatedNum, which excludes the
                 // last line used, so the same line is not spoken twice in a row. The range's upper
-                // bound comes from Host.LineCount[3].
-                Host_Cue.Say_Next_Specific(this, Settings.VoiceLevel, Host.Line.IntroChitChat, Tool.Get_NonRepeatedNum(1, Host.LineCount[3],
+                // bound is IntroChitChat's line count.
+                Host_Cue.Say_Next_Specific(this, Settings.VoiceLevel, Host.Line.IntroChitChat, Tool.Get_NonRepeatedNum(1, Host.LineCount[(int)Host.Line.IntroChitChat],
                     Host_Cue.Get_LastLineUsed()));
                 Scene_Timer.Set_Limit(TimeSpan.FromSeconds(3));
                 Scene_Timer.Resume();

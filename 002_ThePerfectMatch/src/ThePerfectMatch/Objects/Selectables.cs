@@ -39,7 +39,7 @@ namespace ThePerfectMatch.Objects
 
         public void Move_Plus()
         {
-            if (Delay_Timer.Get_Time() == new TimeSpan(0, 0, 0, 0, 0))
+            if (Delay_Timer.Get_Time() == TimeSpan.Zero)
             {                   
                 PreviousSelection = CurrentSelection;
 
@@ -58,7 +58,7 @@ namespace ThePerfectMatch.Objects
 
         public void Move_Minus()
         {
-            if (Delay_Timer.Get_Time() == new TimeSpan(0, 0, 0, 0, 0))
+            if (Delay_Timer.Get_Time() == TimeSpan.Zero)
             {                                  
                 PreviousSelection = CurrentSelection;
 
